@@ -1,0 +1,23 @@
+/*
+ * Base button whose OnClick raises onClick; subclasses call base first, so listeners run before
+ * their own action.
+ */
+using UnityEngine;
+using System;
+
+public class ButtonAssistant: MonoBehaviour
+{
+    /// <summary>
+    /// Starting with an empty handler means raising the event never hits null.
+    /// </summary>
+    public event Action onClick = () => {};
+
+    protected virtual void Awake()
+    {
+    }
+
+    protected virtual void OnClick()
+    {
+        this.onClick();
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+using DG.Tweening;
+
+public class FadeInBlur : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+		UI2DSprite u = this.GetComponent<UI2DSprite>();
+		u.material.DOFade (1f, 0.3f);
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HintButtonAssistant : ButtonAssistant 
+{
+	protected override void OnClick ()
+	{
+	}
+
+}

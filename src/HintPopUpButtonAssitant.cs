@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HintPopUpButtonAssitant : ButtonAssistant 
+{
+	protected override void OnClick ()
+	{
+		base.OnClick ();
+	}
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class JellyWaterObject : MonoBehaviour
+{
+    [SerializeField]
+    private List<Material> _listWaterMaterial;
+
+    private float _fadeSpeed = 0.1f;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        MeshRenderer mesh = this.GetComponent<MeshRenderer>();
+        mesh.material = _listWaterMaterial[UnityEngine.Random.Range(0, _listWaterMaterial.Count)];
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        MeshRenderer mesh = this.GetComponent<MeshRenderer>();
+        Color meshColor = mesh.material.GetColor("_Color");
+        if (meshColor.a > 0) {
+            mesh.material.SetColor("_Color", new Color(meshColor.r, meshColor.g, meshColor.b, meshColor.a - _fadeSpeed * Time.deltaTime));
+        } else {
+            Destroy(this.gameObject);
+        }
+    }
+}

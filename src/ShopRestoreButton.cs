@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShopRestoreButton : ButtonAssistant {
+
+	protected override void OnClick ()
+	{
+	}
+
+}

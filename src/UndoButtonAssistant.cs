@@ -1,0 +1,8 @@
+using DG.Tweening;
+
+public class UndoButtonAssistant : ButtonAssistant {
+
+	protected override void OnClick ()
+	{
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class VibrateButton : ButtonAssistant {
+    void Start() {
+        var isVibrate = UserData.IsVibrate;
+        updateToggle(isVibrate);
+    }
+
+    void updateToggle(bool isVibrate) {
+        UserData.IsVibrate = isVibrate;
+
+        var scale = isVibrate ? 1f : 0.5f;
+        GetComponent<UISprite>().color = new Color(1f, 1f, 1f, scale);
+        (GetComponent<UIButton>()).defaultColor = new Color(1f, 1f, 1f, scale);
+        (GetComponent<UIButton>()).pressed = new Color(1f, 1f, 1f, scale);
+        (GetComponent<UIButton>()).hover = new Color(1f, 1f, 1f, scale);
+        (GetComponent<UIButton>()).UpdateColor(true);
+    }
+
+    protected override void OnClick() {
+        var isVibrate = UserData.IsVibrate;
+        isVibrate = !isVibrate;
+        UserData.IsVibrate = isVibrate;
+
+        updateToggle(isVibrate);
+
+        base.OnClick();
+    }
+}

@@ -1,0 +1,6 @@
+public class VideoButtonAssistant : ButtonAssistant
+{
+	protected override void OnClick ()
+	{
+    }
+}
