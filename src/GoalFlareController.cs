@@ -134,6 +134,7 @@ public class GoalFlareController : MonoBehaviour
 
     public void EndGame()
     {
+        endGame = true;
         StartCoroutine(StartEndGame());
     } // EndGame
 

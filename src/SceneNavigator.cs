@@ -6,6 +6,18 @@ using UnityEngine.SceneManagement;
 /// <summary>　ネイティブのIFに依存せずに、シーンの遷移や、シーンを移動する前に行いたい処理を制御する。　</summary>
 public class SceneNavigator : SingletonMonoBehaviour<SceneNavigator>
 {
+	/// <summary>　The scenes by name; each value is the scene's build index.　</summary>
+	public static class SceneEntity
+	{
+		public enum SceneName
+		{
+			Select = 0,
+			Game = 1,
+			Result = 2,
+			SelectStage = 3,
+		}
+	}
+
 	/// <summary>　Fadeの始まり⇒終わりに実行する処理　</summary>
 	public event Action OnFinishedFadeOut = delegate () { };
 	/// <summary>　Sceneのロード終了時⇒終わりに実行する処理　</summary>

@@ -1,0 +1,8 @@
+/*
+ * Kinds of vibration passed to CustomVibration.Do.
+ */
+public enum EVibrationType
+{
+    VibrateLightLong_Cancelled,
+    VibrateSuperLight_Peek,
+}
