@@ -12,6 +12,7 @@ public class HelpButton : ButtonAssistant {
 	protected override void OnClick ()
 	{
 		base.OnClick ();
+		Time.timeScale = 1;
 
 		PlayerPrefs.SetInt ("key_first_play", 1);
 		SingletonMonoBehaviour<MainManager>.Instance.CurrentStageForHelp = 0;

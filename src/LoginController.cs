@@ -28,6 +28,7 @@ public class LoginController : MonoBehaviour
 			int hintCoin = PlayerPrefs.GetInt("key_hint_point", 0);
 			hintCoin++;
 			PlayerPrefs.SetInt("key_hint_point", hintCoin);
+			SingletonMonoBehaviour<MainManager>.Instance.IsUpdateHintPoint = true;
 
 			for (int i = 1; i <= 3; ++i)
 			{

@@ -57,6 +57,7 @@ public class SceneNavigator : SingletonMonoBehaviour<SceneNavigator>
     private void OnSceneLoaded(Scene scene, LoadSceneMode sceneMode)
     {
         OnLoadedScene.Invoke(scene.buildIndex);
+        if (scene.buildIndex == (int)SceneEntity.SceneName.Select) _titleCount++;
     }
 
     private bool needToMoveLoadScene()
