@@ -89,6 +89,7 @@ public class GameController : MonoBehaviour
 
         int currentLevel = SingletonMonoBehaviour<MainManager>.Instance.CurrentLevel;
         int currentStage = SingletonMonoBehaviour<MainManager>.Instance.CurrentStage;
+        CacheData.Entity.StageNo = currentStage;
 
         switch (currentLevel)
         {

@@ -144,7 +144,6 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         }
 
         // 最後のシーンを呼んで動かす
-        CacheData.Entity.StageNo = curStage;                  // 共有文で使うステージ
         CacheData.Entity.IsNewRecored = isNewRecored;         // ハイスコア記録
         CacheData.Entity.IsClear = isClear;                   // シーン移行前に結果を保存
         CacheData.Entity.CurrentScore = _score;               // 現在のスコア

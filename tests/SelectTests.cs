@@ -161,6 +161,7 @@ public class SelectTests : GameTest
         Run("tap StageItem(Clone) 3", "wait 1");
         Assert.Equal("Game", ActiveScene);
         Assert.Equal(3, MainManager.Instance.CurrentStage);
+        Assert.Contains("text \"03\"", Shown("StageNoLabel"));
     }
 
     [Fact]
