@@ -26,10 +26,18 @@ public static class Host
         string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
         switch (command)
         {
-            case "wait": Engine.Advance(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+            case "wait":
+                float seconds;
+                if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) Engine.Advance(seconds);
+                else Console.WriteLine("wait takes seconds, e.g. wait 0.5");
+                break;
             case "tap": Tap(arg); break;
             case "swipe": Swipe(arg); break;
-            case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frame(); break;
+            case "key":
+                KeyCode key;
+                if (!Enum.TryParse(arg, true, out key)) Console.WriteLine("no key " + arg + " (" + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + ")");
+                else { Engine.PressKey(key); Engine.Frame(); }
+                break;
             case "show": Show(arg); break;
             case "prefs":
                 foreach (var pair in Engine.Prefs) Console.WriteLine(pair.Key + " = " + pair.Value);

@@ -10,11 +10,10 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class UICamera : MonoBehaviour
 {
-    /// <summary>One touch (or the mouse): where it is on the screen and how far it moved last.</summary>
+    /// <summary>One touch (or the mouse): where it is on the screen.</summary>
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 delta;
     }
 
     /// <summary>Object that gets the events nothing else took.</summary>
@@ -83,7 +82,6 @@ public class UICamera : MonoBehaviour
         for (int i = 0; i < steps; i++)
         {
             touch.pos = touch.pos + step;
-            touch.delta = step;
             Send(go, "OnDrag", step);
             Engine.Frame();
         }
@@ -96,14 +94,12 @@ public class UICamera : MonoBehaviour
     {
         MouseOrTouch touch = GetTouch(0);
         touch.pos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
-        touch.delta = Vector2.zero;
         mTouchCount = 1;
         return touch;
     }
 
     static void EndTouch(MouseOrTouch touch)
     {
-        touch.delta = Vector2.zero;
         mTouchCount = 0;
     }
 

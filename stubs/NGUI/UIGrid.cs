@@ -2,14 +2,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Lays its active children out in cells, in child order: along x (Horizontal) or down y
-/// (Vertical), starting a new line after maxPerLine cells (0: a single line).
+/// Lays its active children out in cells, in child order: along x, starting a new line down y
+/// after maxPerLine cells (0: a single line).
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
     public int maxPerLine;
@@ -27,8 +24,7 @@ public class UIGrid : MonoBehaviour
             int along = maxPerLine > 0 ? n % maxPerLine : n;
             int line = maxPerLine > 0 ? n / maxPerLine : 0;
             Vector3 p = child.localPosition;
-            if (arrangement == Arrangement.Horizontal) { p.x = cellWidth * along; p.y = -cellHeight * line; }
-            else { p.x = cellWidth * line; p.y = -cellHeight * along; }
+            p.x = cellWidth * along; p.y = -cellHeight * line;
             child.localPosition = p;
             n++;
         }

@@ -1,5 +1,4 @@
 // Plain stand-in for the SimpleJSON library (SimpleJSON.JSON, JSONNode, JSONArray, JSONObject), parsing with System.Text.Json.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,10 +32,6 @@ namespace SimpleJSON
         }
         public int AsInt { get { return (int)AsDouble; } }
         public float AsFloat { get { return (float)AsDouble; } }
-        public virtual bool AsBool
-        {
-            get { bool v; return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value); }
-        }
 
         public virtual IEnumerable<JSONNode> Children { get { yield break; } }
         public IEnumerator<JSONNode> GetEnumerator() { return Children.GetEnumerator(); }
@@ -45,20 +40,6 @@ namespace SimpleJSON
         // Compact JSON text: a string node gives its text with quotes.
         public override string ToString() { var sb = new StringBuilder(); Write(sb); return sb.ToString(); }
         internal abstract void Write(StringBuilder sb);
-
-        public static implicit operator string(JSONNode d) { return ReferenceEquals(d, null) ? null : d.Value; }
-
-        // As SimpleJSON: JSON null and a missing key compare equal to null.
-        public static bool operator ==(JSONNode a, object b)
-        {
-            if (ReferenceEquals(a, b)) return true;
-            bool aNull = ReferenceEquals(a, null) || a is JSONNull || a is JSONLazyCreator;
-            bool bNull = b == null || b is JSONNull || b is JSONLazyCreator;
-            return aNull && bNull;
-        }
-        public static bool operator !=(JSONNode a, object b) { return !(a == b); }
-        public override bool Equals(object obj) { return ReferenceEquals(this, obj); }
-        public override int GetHashCode() { return base.GetHashCode(); }
 
         internal static JSONNode From(JsonElement e)
         {
@@ -163,7 +144,6 @@ namespace SimpleJSON
         public JSONNumber(double aData) { m_Data = aData; }
         public override string Value { get { return m_Data.ToString("R", CultureInfo.InvariantCulture); } }
         public override double AsDouble { get { return m_Data; } }
-        public override bool AsBool { get { return m_Data != 0.0; } }
         internal override void Write(StringBuilder sb) { sb.Append(Value); }
     }
 
@@ -173,23 +153,20 @@ namespace SimpleJSON
         public JSONBool(bool aData) { m_Data = aData; }
         public override string Value { get { return m_Data ? "true" : "false"; } }
         public override double AsDouble { get { return m_Data ? 1.0 : 0.0; } }
-        public override bool AsBool { get { return m_Data; } }
         internal override void Write(StringBuilder sb) { sb.Append(Value); }
     }
 
     public class JSONNull : JSONNode
     {
         public override string Value { get { return "null"; } }
-        public override bool AsBool { get { return false; } }
         internal override void Write(StringBuilder sb) { sb.Append("null"); }
     }
 
-    // What a missing key or index gives: AsInt 0, AsArray/AsObject empty, == null.
+    // What a missing key or index gives: AsInt 0, AsArray/AsObject empty.
     internal class JSONLazyCreator : JSONNode
     {
         public override JSONArray AsArray { get { return new JSONArray(); } }
         public override JSONObject AsObject { get { return new JSONObject(); } }
-        public override bool AsBool { get { return false; } }
         internal override void Write(StringBuilder sb) { }
     }
 }

@@ -163,7 +163,6 @@ namespace UnityEngine
         internal static SceneSlot NewObjectSlot { get { return building ?? ActiveSlot; } }
 
         internal static int SceneIndex(string name) { return registry.FindIndex(p => p.Key == name); }
-        internal static string SceneName(int index) { return index >= 0 && index < registry.Count ? registry[index].Key : null; }
 
         internal static void QueueLoad(int index, LoadSceneMode mode)
         {

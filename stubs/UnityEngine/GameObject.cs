@@ -3,12 +3,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -19,7 +16,6 @@ namespace UnityEngine
 
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
             : this(name, Engine.NewObjectSlot, components != null && Array.IndexOf(components, typeof(RectTransform)) >= 0)
@@ -46,7 +42,6 @@ namespace UnityEngine
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
-        public Scene scene { get { return new Scene(slot); } }
 
         public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
         public bool CompareTag(string tag) { return m_tag == tag; }
@@ -75,8 +70,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return transform;
             if (type == typeof(RectTransform)) return transform is RectTransform r ? r : transform.ReplaceWithRect();
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var need in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             AttachComponent(c);
             if (c is MonoBehaviour b) Engine.Activate(b);
@@ -109,7 +103,6 @@ namespace UnityEngine
         }
 
         public Component GetComponentInChildren(Type type, bool includeInactive = false) { return InChildren(includeInactive).FirstOrDefault(type.IsInstanceOfType); }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentInChildren(typeof(T), includeInactive)); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return InChildren(includeInactive).OfType<T>().ToArray(); }
@@ -125,13 +118,10 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInParent<T>() { return Cast<T>(GetComponentInParent(typeof(T))); }
-        public T GetComponentInParent<T>(bool includeInactive) { return Cast<T>(GetComponentInParent(typeof(T), includeInactive)); }
 
         // Calls the method on every MonoBehaviour of an active object; no receiver is no error.
         public void SendMessage(string methodName) { Send(methodName, null, 0); }
         public void SendMessage(string methodName, object value) { Send(methodName, value, 1); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, 1); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, 0); }
 
         void Send(string methodName, object value, int args)
         {
@@ -152,22 +142,12 @@ namespace UnityEngine
         public Transform transform { get { return m_go?.transform; } }
         internal override string GetName() { return m_go != null ? m_go.name : base.GetName(); }
         internal override void SetName(string value) { if (m_go != null) m_go.name = value; else base.SetName(value); }
-        public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-        public bool CompareTag(string tag) { return m_go.CompareTag(tag); }
 
-        public Component GetComponent(Type type) { return m_go.GetComponent(type); }
         public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type type) { return m_go.GetComponentInParent(type); }
         public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -184,8 +164,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour b) Engine.Activate(b);
             }
         }
-
-        public bool isActiveAndEnabled { get { return m_enabled && m_go != null && m_go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

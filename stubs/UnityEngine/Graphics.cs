@@ -10,10 +10,7 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        [SerializeField] float m_Aspect = -1f;
 
         public static Camera main
         {
@@ -32,8 +29,7 @@ namespace UnityEngine
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
         public float aspect
         {
-            get { return m_Aspect > 0f ? m_Aspect : (rect.width * Screen.width) / (rect.height * Screen.height); }
-            set { m_Aspect = value; }
+            get { return (rect.width * Screen.width) / (rect.height * Screen.height); }
         }
 
         // Half extents of the view at distance 1 (perspective) or in world units (orthographic).
@@ -60,10 +56,7 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
+    public class Shader : Object { }
 
     public class Material : Object
     {
@@ -88,11 +81,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] Material m_Material;
-        [SerializeField] bool m_Enabled = true;
         bool m_Instanced;
-
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; m_Instanced = false; } }
 
         // Like Unity, the first read gives this renderer its own copy of the shared material.
         public Material material
@@ -132,14 +121,11 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : "" };
+            return new Sprite { rect = rect, name = texture != null ? texture.name : "" };
         }
 
         internal static Sprite FromFile(string file, string name)
@@ -151,7 +137,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture : Object
     {
@@ -163,22 +149,18 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         Color[] pixels;
-        public TextureFormat format { get; private set; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             base.width = width;
             base.height = height;
-            format = textureFormat;
         }
 
         Color[] Pixels { get { return pixels ?? (pixels = new Color[Math.Max(0, width * height)]); } }
 
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) Pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < width && y < height ? Pixels[y * width + x] : default(Color); }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
 
         internal override Object CloneAsset()
@@ -223,21 +205,7 @@ namespace UnityEngine
         public static void DrawTexture(Rect position, Texture image) { }
     }
 
-    public class ParticleSystem : Component
-    {
-        bool m_Playing;
-        public bool isPlaying { get { return m_Playing; } }
-        public void Play() { Play(true); }
-        public void Play(bool withChildren) { SetPlaying(withChildren, true); }
-        public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { SetPlaying(withChildren, false); }
-
-        void SetPlaying(bool withChildren, bool playing)
-        {
-            if (!withChildren) { m_Playing = playing; return; }
-            foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = playing;
-        }
-    }
+    public class ParticleSystem : Component { }
 
     public class Canvas : Behaviour { }
 }

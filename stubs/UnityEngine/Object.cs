@@ -40,18 +40,12 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        public static Object Instantiate(Object original) { return Clone(original, null, false, false, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, true, false, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, true, instantiateInWorldSpace, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, false, false, (position, rotation)); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, false, (position, rotation)); }
+        public static Object Instantiate(Object original) { return Clone(original, null, false); }
+        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, true); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
-        static Object Clone(Object original, Transform parent, bool hasParent, bool worldStays, (Vector3, Quaternion)? pose)
+        static Object Clone(Object original, Transform parent, bool hasParent)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -91,14 +85,13 @@ namespace UnityEngine
             var root = (GameObject)map[source];
             root.name = source.name + "(Clone)";
             var rt = root.transform;
-            if (pose.HasValue) { rt.m_LocalPosition = pose.Value.Item1; rt.m_LocalRotation = pose.Value.Item2; }
-            else if (worldStays || (!hasParent && source.transform.m_parent != null))
+            if (!hasParent && source.transform.m_parent != null)
             {
                 rt.m_LocalPosition = source.transform.position;
                 rt.m_LocalRotation = source.transform.rotation;
             }
             var slot = Engine.building ?? (parent != null ? parent.gameObject.slot : Engine.ActiveSlot);
-            if (parent != null) rt.SetParentCore(parent, worldStays || pose.HasValue);
+            if (parent != null) rt.SetParentCore(parent, false);
             foreach (var g in Engine.Subtree(root)) g.slot = slot;
             Engine.RefreshTree(root);
             return (Object)map[original];

@@ -13,8 +13,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] m_Bytes;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
         public string text
         {
@@ -24,7 +22,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(m_Bytes, bom, m_Bytes.Length - bom);
             }
         }
-        public byte[] bytes { get { return m_Bytes; } }
         public override string ToString() { return text; }
     }
 

@@ -53,16 +53,6 @@ namespace UnityEngine.SceneManagement
             }
             Engine.QueueLoad(index, mode);
         }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            if (Engine.SceneName(sceneBuildIndex) == null)
-            {
-                Debug.LogError("Cannot load scene: Invalid scene index " + sceneBuildIndex);
-                return;
-            }
-            Engine.QueueLoad(sceneBuildIndex, mode);
-        }
 
         // The scene's objects are destroyed at the end of the frame; null when no such scene is loaded.
         public static AsyncOperation UnloadSceneAsync(string sceneName) { return Engine.QueueUnload(sceneName); }

@@ -22,7 +22,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 }
@@ -35,9 +34,6 @@ namespace UnityEngine.UI
         readonly List<Color> colors = new List<Color>();
         readonly List<Vector2> uvs = new List<Vector2>();
         readonly List<int> indices = new List<int>();
-
-        public int currentVertCount { get { return positions.Count; } }
-        public int currentIndexCount { get { return indices.Count; } }
 
         public void Clear() { positions.Clear(); colors.Clear(); uvs.Clear(); indices.Clear(); }
         public void AddVert(Vector3 position, Color color, Vector2 uv0) { positions.Add(position); colors.Add(color); uvs.Add(uv0); }

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public struct Quaternion : IEquatable<Quaternion>
     {
-        public const float kEpsilon = 0.000001f;
-
         public float x;
         public float y;
         public float z;
@@ -15,8 +13,6 @@ namespace UnityEngine
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-        public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
         // Rotation of angle degrees about axis; a zero axis gives identity.
         public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -74,7 +70,6 @@ namespace UnityEngine
                                    MakePositive((float)(ey * Mathf.Rad2Deg)),
                                    MakePositive((float)(ez * Mathf.Rad2Deg)));
             }
-            set { this = Euler(value); }
         }
         // Below this cos(x) the angles are read as a pole; it keeps float rounding errors under ~1e-3.
         private const double PoleLimit = 3e-4;
@@ -107,10 +102,6 @@ namespace UnityEngine
                 (xy + wz) * p.x + (1f - (xx + zz)) * p.y + (yz - wx) * p.z,
                 (xz - wy) * p.x + (yz + wx) * p.y + (1f - (xx + yy)) * p.z);
         }
-
-        // Unity: equal when the dot product is within 1e-6 of 1 (q and -q are not equal).
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 1f - kEpsilon; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
         public bool Equals(Quaternion o) { return x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w); }
         public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }

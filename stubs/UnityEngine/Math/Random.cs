@@ -5,9 +5,6 @@ namespace UnityEngine
     {
         private static System.Random s_Rng = new System.Random(0);
 
-        // Restarts the sequence (Unity's Random.InitState).
-        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
-
         // A float in [0, 1], both ends included.
         public static float value { get { return s_Rng.Next(0, (1 << 24) + 1) / (float)(1 << 24); } }
 
