@@ -16,9 +16,8 @@ namespace UnityEngine
         public int buildIndex;
         public int kind;
         public bool loaded = true;
-        public bool building;
         public SceneSlot(string name, int buildIndex, int kind) { this.name = name; this.buildIndex = buildIndex; this.kind = kind; }
-        public bool Live { get { return (kind == SceneKind && loaded && !building) || kind == KeepKind; } }
+        public bool Live { get { return (kind == SceneKind && loaded && Engine.building != this) || kind == KeepKind; } }
         public bool Findable { get { return (kind == SceneKind && loaded) || kind == KeepKind; } }
     }
 
@@ -30,7 +29,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<SceneSlot> scenes = new List<SceneSlot>();
         internal static SceneSlot active, building;
-        internal static SceneSlot keep = new SceneSlot("DontDestroyOnLoad", -1, SceneSlot.KeepKind);
+        internal static readonly SceneSlot keep = new SceneSlot("DontDestroyOnLoad", -1, SceneSlot.KeepKind);
         internal static readonly SceneSlot prefabs = new SceneSlot(null, -1, SceneSlot.PrefabKind);
         internal static readonly SceneSlot limbo = new SceneSlot(null, -1, SceneSlot.LimboKind);
         internal static bool inFrame, inEndOfFrame;
@@ -57,7 +56,7 @@ namespace UnityEngine
 
         public static GameObject MakePrefab(GameObject root)
         {
-            if (root.transform.m_parent != null) root.transform.Detach();
+            root.transform.Detach();
             foreach (var g in Subtree(root))
             {
                 g.slot = prefabs;
@@ -135,7 +134,6 @@ namespace UnityEngine
             destroyQueue.Clear(); delayedDestroys.Clear(); sceneOps.Clear();
             Coroutines.Clear();
             active = null; building = null;
-            keep = new SceneSlot("DontDestroyOnLoad", -1, SceneSlot.KeepKind);
             inFrame = inEndOfFrame = false;
             frameCount = 0; fixedAccumulator = 0;
             SceneManager.ClearEvents();
@@ -189,11 +187,10 @@ namespace UnityEngine
             if (slot == null) { slot = new SceneSlot(registry[index].Key, index, SceneSlot.SceneKind); scenes.Add(slot); }
             if (mode == LoadSceneMode.Single) active = slot;
             var previous = building;
-            slot.building = true;
             building = slot;
             try { registry[index].Value(); }
             catch (Exception e) { Debug.LogException(e); }
-            finally { building = previous; slot.building = false; }
+            finally { building = previous; }
             foreach (var g in objects.ToArray())
                 if (g.slot == slot) RefreshObject(g);
             SceneManager.RaiseLoaded(new Scene(slot), mode);
@@ -292,25 +289,24 @@ namespace UnityEngine
             return found;
         }
 
-        // Calls the named message; returns whether the target had it.
-        internal static bool Call(object target, string name, object arg, int args, bool runCoroutine = false)
+        // Calls the named message, if the target has it.
+        internal static void Call(object target, string name, object arg, int args, bool runCoroutine = false)
         {
             var m = FindMethod(target.GetType(), name, args);
-            if (m == null) return false;
+            if (m == null) return;
             try
             {
-                var result = m.Invoke(target, m.GetParameters().Length == 1 ? new[] { arg } : null);
+                var result = m.Invoke(target, args == 1 && m.GetParameters().Length == 1 ? new[] { arg } : null);
                 if (runCoroutine && result is IEnumerator e && target is MonoBehaviour b) b.StartCoroutine(e);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
             catch (ArgumentException e) { Debug.LogException(e); }
-            return true;
         }
 
         static void Broadcast(string message)
         {
             foreach (var b in behaviours.ToArray())
-                if (b.onState && b.started && !b.destroying) Call(b, message, null, 0);
+                if (b.onState && b.started) Call(b, message, null, 0);
         }
 
         static void RunStarts()
@@ -331,7 +327,8 @@ namespace UnityEngine
 
         // ---- activation ----
 
-        internal static List<GameObject> Subtree(GameObject root)
+        // Depth first in child order; inactive children and what lies below them only when asked.
+        internal static List<GameObject> Subtree(GameObject root, bool includeInactive = true)
         {
             var list = new List<GameObject>();
             var stack = new Stack<Transform>();
@@ -340,14 +337,19 @@ namespace UnityEngine
             {
                 var t = stack.Pop();
                 list.Add(t.gameObject);
-                for (int i = t.m_children.Count - 1; i >= 0; i--) stack.Push(t.m_children[i]);
+                for (int i = t.m_children.Count - 1; i >= 0; i--)
+                    if (includeInactive || t.m_children[i].gameObject.m_active) stack.Push(t.m_children[i]);
             }
             return list;
         }
 
-        internal static void RefreshTree(GameObject root)
+        // Moves a hierarchy into a slot when one is given, then brings its behaviours in line.
+        internal static void RefreshTree(GameObject root, SceneSlot moveTo = null)
         {
-            foreach (var g in Subtree(root)) RefreshObject(g);
+            var list = Subtree(root);
+            if (moveTo != null)
+                foreach (var g in list) g.slot = moveTo;
+            foreach (var g in list) RefreshObject(g);
         }
 
         internal static void RefreshObject(GameObject g)
@@ -424,7 +426,7 @@ namespace UnityEngine
             foreach (var g in list)
                 foreach (var c in g.components.ToArray())
                     if (c is MonoBehaviour b && b.awoken && !b.destroyed) Call(b, "OnDestroy", null, 0);
-            if (root.transform.m_parent != null) root.transform.Detach();
+            root.transform.Detach();
             foreach (var g in list)
             {
                 g.destroyed = true;

@@ -88,19 +88,8 @@ namespace UnityEngine
 
         static T Cast<T>(Component c) { return ReferenceEquals(c, null) ? default(T) : (T)(object)c; }
 
-        // Depth first in child order; the object itself is always searched, inactive children only when asked.
-        IEnumerable<Component> InChildren(bool includeInactive)
-        {
-            var stack = new Stack<Transform>();
-            stack.Push(transform);
-            while (stack.Count > 0)
-            {
-                var t = stack.Pop();
-                foreach (var c in t.gameObject.components.ToArray()) yield return c;
-                for (int i = t.m_children.Count - 1; i >= 0; i--)
-                    if (includeInactive || t.m_children[i].gameObject.m_active) stack.Push(t.m_children[i]);
-            }
-        }
+        // The object itself is always searched, inactive children only when asked.
+        IEnumerable<Component> InChildren(bool includeInactive) { return Engine.Subtree(this, includeInactive).SelectMany(g => g.components); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive = false) { return InChildren(includeInactive).FirstOrDefault(type.IsInstanceOfType); }
         public T GetComponentInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentInChildren(typeof(T), includeInactive)); }

@@ -18,7 +18,7 @@ namespace UnityEngine
             {
                 foreach (var g in Engine.objects)
                 {
-                    if (!g.CompareTag("MainCamera") || !g.slot.Findable || !g.activeInHierarchy) continue;
+                    if (!g.CompareTag("MainCamera") || !Findable(g)) continue;
                     var cam = g.GetComponent<Camera>();
                     if (cam != null && cam.enabled) return cam;
                 }
@@ -131,9 +131,7 @@ namespace UnityEngine
         internal static Sprite FromFile(string file, string name)
         {
             var tex = Texture2D.FromFile(file, name);
-            var s = Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-            s.name = name;
-            return s;
+            return Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
         }
     }
 

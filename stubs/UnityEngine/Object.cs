@@ -81,7 +81,7 @@ namespace UnityEngine
                     pairs.Add(new KeyValuePair<Component, Component>(c, n));
                 }
             }
-            foreach (var p in pairs) CopySerialized(p.Key, p.Value, map, typeof(Object), 0);
+            foreach (var p in pairs) CopySerialized(p.Key, p.Value, map, 0);
             var root = (GameObject)map[source];
             root.name = source.name + "(Clone)";
             var rt = root.transform;
@@ -92,8 +92,7 @@ namespace UnityEngine
             }
             var slot = Engine.building ?? (parent != null ? parent.gameObject.slot : Engine.ActiveSlot);
             if (parent != null) rt.SetParentCore(parent, false);
-            foreach (var g in Engine.Subtree(root)) g.slot = slot;
-            Engine.RefreshTree(root);
+            Engine.RefreshTree(root, slot);
             return (Object)map[original];
         }
 
@@ -101,14 +100,21 @@ namespace UnityEngine
 
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-        internal static FieldInfo[] SerializedFields(Type t)
+        // Public or [SerializeField] fields, neither readonly nor [NonSerialized], of a class and its bases below Object, most derived first.
+        internal static IEnumerable<FieldInfo> MarkedFields(Type type)
         {
-            if (fieldCache.TryGetValue(t, out var fields)) return fields;
-            fields = t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .Where(f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
-                            && IsSerializableType(f.FieldType))
-                .ToArray();
-            fieldCache[t] = fields;
+            for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                        yield return f;
+        }
+
+        // The marked fields whose type Unity serializes.
+        static FieldInfo[] SerializedFields(Type type)
+        {
+            if (fieldCache.TryGetValue(type, out var fields)) return fields;
+            fields = MarkedFields(type).Where(f => IsSerializableType(f.FieldType)).ToArray();
+            fieldCache[type] = fields;
             return fields;
         }
 
@@ -128,11 +134,10 @@ namespace UnityEngine
             return t.IsDefined(typeof(SerializableAttribute), false);
         }
 
-        static void CopySerialized(object src, object dst, Dictionary<object, object> map, Type stop, int depth)
+        static void CopySerialized(object src, object dst, Dictionary<object, object> map, int depth)
         {
-            for (var t = src.GetType(); t != null && t != stop && t != typeof(object); t = t.BaseType)
-                foreach (var f in SerializedFields(t))
-                    f.SetValue(dst, CloneValue(f.GetValue(src), map, depth));
+            foreach (var f in SerializedFields(src.GetType()))
+                f.SetValue(dst, CloneValue(f.GetValue(src), map, depth));
         }
 
         static object CloneValue(object v, Dictionary<object, object> map, int depth)
@@ -153,7 +158,7 @@ namespace UnityEngine
                 return copy;
             }
             var n = Activator.CreateInstance(v.GetType(), true);
-            CopySerialized(v, n, map, typeof(object), depth + 1);
+            CopySerialized(v, n, map, depth + 1);
             return n;
         }
 
@@ -177,8 +182,7 @@ namespace UnityEngine
             if (IsNull(g)) return;
             var root = g.transform.root.gameObject;
             if (root.slot.kind == SceneSlot.PrefabKind) return;
-            foreach (var x in Engine.Subtree(root)) x.slot = Engine.keep;
-            Engine.RefreshTree(root);
+            Engine.RefreshTree(root, Engine.keep);
         }
 
         // ---- Find ----

@@ -103,19 +103,16 @@ namespace UnityEngine
         internal static void Fill(object target, JsonElement json)
         {
             if (json.ValueKind != JsonValueKind.Object) return;
-            for (var t = target.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
-                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                                               | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+            foreach (var f in Object.MarkedFields(target.GetType()))
+            {
+                if (!json.TryGetProperty(f.Name, out var value))
                 {
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
-                    if (!json.TryGetProperty(f.Name, out var value))
-                    {
-                        var match = json.EnumerateObject().FirstOrDefault(p => string.Equals(p.Name, f.Name, StringComparison.OrdinalIgnoreCase));
-                        if (match.Name == null) continue;
-                        value = match.Value;
-                    }
-                    f.SetValue(target, Convert(value, f.FieldType, f.GetValue(target)));
+                    var match = json.EnumerateObject().FirstOrDefault(p => string.Equals(p.Name, f.Name, StringComparison.OrdinalIgnoreCase));
+                    if (match.Name == null) continue;
+                    value = match.Value;
                 }
+                f.SetValue(target, Convert(value, f.FieldType, f.GetValue(target)));
+            }
         }
 
         static object Convert(JsonElement e, Type type, object existing)

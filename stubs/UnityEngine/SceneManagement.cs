@@ -12,7 +12,7 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { return slot?.name; } }
         public int buildIndex { get { return slot != null ? slot.buildIndex : -1; } }
-        public bool isLoaded { get { return slot != null && slot.loaded && slot.kind != SceneSlot.PrefabKind; } }
+        public bool isLoaded { get { return slot != null && slot.loaded; } }
 
         public static bool operator ==(Scene a, Scene b) { return a.slot == b.slot; }
         public static bool operator !=(Scene a, Scene b) { return a.slot != b.slot; }

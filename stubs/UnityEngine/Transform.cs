@@ -34,9 +34,7 @@ namespace UnityEngine
             if (p == m_parent) return;
             if (p != null && p.IsChildOf(this)) { Debug.LogError("Cannot set the parent of " + name + " to its own child."); return; }
             SetParentCore(p, worldPositionStays);
-            if (p != null && p.gameObject.slot != gameObject.slot)
-                foreach (var g in Engine.Subtree(gameObject)) g.slot = p.gameObject.slot;
-            Engine.RefreshTree(gameObject);
+            Engine.RefreshTree(gameObject, p != null && p.gameObject.slot != gameObject.slot ? p.gameObject.slot : null);
         }
 
         internal void SetParentCore(Transform p, bool worldPositionStays)
