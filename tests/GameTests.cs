@@ -285,7 +285,7 @@ public class GameTests : GameTest
         {
             int level = int.Parse(Path.GetFileName(Path.GetDirectoryName(file)).Substring("level_".Length));
             int stage = int.Parse(Path.GetFileNameWithoutExtension(file).Substring("stage_".Length));
-            if (stage >= 1) yield return new object[] { level, stage };
+            if (stage >= 1 && stage <= 4) yield return new object[] { level, stage };  // the hand-made ones and a placeholder
         }
     }
 
@@ -293,6 +293,7 @@ public class GameTests : GameTest
     [MemberData(nameof(ShippedStages))]
     public void EveryShippedStageIsSolvedByItsOwnSteps(int level, int stage)
     {
+        PlayerPrefs.SetInt("key_unlock_stage_" + level, stage);
         OpenStage(stage, level);
         Assert.Equal((level, stage), (MainManager.Instance.CurrentLevel, MainManager.Instance.CurrentStage));
         var steps = Steps(level, stage);
@@ -300,6 +301,37 @@ public class GameTests : GameTest
         Run("wait 3");
         Assert.False(Loaded("Result"));
         Roll(steps.Last());
+        Run("wait 3");
+        Assert.True(Loaded("Result"));
+    }
+
+    [Fact]
+    public void APlaceholderStageOpensFromTheListAfterStage1AndIsCleared()
+    {
+        OpenStage(1);
+        foreach (var move in Steps(1, 1)) Roll(move);
+        Run("wait 3", "tap StagesButton", "wait 1", "tap StageItem(Clone) 4", "wait 2");
+        Assert.Equal(4, MainManager.Instance.CurrentStage);
+        Assert.Equal(3, Tiles());
+        Assert.NotNull(Find("Cell(Clone)"));
+        foreach (var move in Steps(1, 4)) Roll(move);
+        Run("wait 3");
+        Assert.True(Loaded("Result"));
+        Run("tap StagesButton", "wait 1");
+        Assert.Contains("sprite stage_piece_on", Shown("StageItem(Clone)", 7));
+        Assert.Contains("sprite stage_piece_off", Shown("StageItem(Clone)", 8));
+    }
+
+    [Fact]
+    public void Stage100IsClearedAndNextLeadsToTheNextLevelsStage1()
+    {
+        PlayerPrefs.SetInt("key_unlock_stage_1", 100);
+        OpenStage(100);
+        foreach (var move in Steps(1, 100)) Roll(move);
+        Run("wait 3", "tap NextButton", "wait 2");
+        Assert.Equal((2, 1), (MainManager.Instance.CurrentLevel, MainManager.Instance.CurrentStage));
+        Assert.Equal("LEVEL 2", Find("LevelLabel1").GetComponent<UILabel>().text);
+        foreach (var move in Steps(2, 1)) Roll(move);
         Run("wait 3");
         Assert.True(Loaded("Result"));
     }

@@ -30,7 +30,6 @@ public class ResultTests : GameTest
 
     [Theory]
     [InlineData("NextButton", 1, 1, "Game", "LEVEL 1 2")]
-    [InlineData("NextButton", 1, 100, "Game", "LEVEL 2 1")]
     [InlineData("NextButton", 6, 100, "Select", null)]
     [InlineData("StagesButton", 1, 1, "SelectStage", "LEVEL 1")]
     [InlineData("LevelsButton", 1, 1, "Select", null)]
