@@ -51,6 +51,7 @@ public class LevelSelectButtonAssistant : ButtonAssistant
     {
         base.OnClick();
         CacheData.Entity.StageNo = _stageNo;
+        SingletonMonoBehaviour<MainManager>.Instance.CurrentStage = _stageNo;
         SingletonMonoBehaviour<SceneNavigator>.Instance.MoveSceneFade("Game");
     }
 }

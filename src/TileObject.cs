@@ -116,5 +116,6 @@ public class TileObject : MonoBehaviour
 
 	public void AddJellyWater()
 	{
+		Instantiate(_waterPrefab, _transform);
 	}
 }

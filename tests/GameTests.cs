@@ -60,15 +60,23 @@ public class GameTests : GameTest
         Assert.Equal(start, Cell());
         Run("swipe right", "wait 0.4");
         Assert.Equal((start.x + 1, start.z), Cell());
+        Assert.Single(Host.Find("JellyWater(Clone)"));
+        var tile = Find("JellyWater(Clone)").transform.parent.position;
+        Assert.Equal(Cell(), (Math.Round(tile.x, 2), Math.Round(tile.z, 2)));
         Run("key RightArrow", "wait 0.4", "key DownArrow", "wait 0.4");
         Assert.Equal((start.x + 2, start.z - 1), Cell());
         foreach (var move in new[] { "down", "right", "right" }) Run("swipe " + move, "wait 0.4");
         Run("wait 3");
         Assert.False(Loaded("Result"));
 
+        TakeLog();
         Run("swipe down", "wait 3");
         Assert.True(Loaded("Result"));
         Assert.NotNull(Find("NextButton"));
+        Assert.Contains("text \"1\"", Shown("Best"));
+        var log = TakeLog();
+        Assert.Contains("Call(reportScore, 1, 1)", log);
+        Assert.Contains("Call(showReviewPopup)", log);
         Assert.Equal(1, UserData.PlayCount);
         Restart();
         Assert.StartsWith("1#0#", PlayerPrefs.GetString("key_clear_stage_1"));

@@ -165,14 +165,17 @@ public class SelectTests : GameTest
     }
 
     [Fact]
-    public void FirstStageFadesToAGameThatGameHelpBeginsAndTheLabelsShow()
+    public void FirstStageAfterAnotherStageFadesToStage1WhichGameHelpBeginsAndALowerScoreKeepsTheBest()
     {
         PlayerPrefs.SetInt("UserData_HighScore", 7);
-        Run("wait 1", "tap LoginOk", "tap LevelButton1", "wait 1", "tap FirstStage");
+        OpenStage(2);
+        foreach (var move in new[] { "right", "down", "right", "right", "up", "right" }) Run("swipe " + move, "wait 0.5");
+        Run("wait 3", "tap StagesButton", "wait 1", "tap FirstStage");
         Assert.True(SceneNavigator.Instance.IsFading);
         Assert.Equal("SelectStage", ActiveScene);
         Run("wait 0.4");
         Assert.Equal("Game", ActiveScene);
+        Assert.Equal(1, MainManager.Instance.CurrentStage);
         Assert.False(GameManager.Instance.IsPlayingGame);
         Assert.Contains("text \"0\"", Shown("ScoreLabel"));
         Assert.Contains("text \"01\"", Shown("StageNoLabel"));
@@ -183,6 +186,10 @@ public class SelectTests : GameTest
         foreach (var move in new[] { "right", "right", "down", "down", "right", "right", "down" }) Run("swipe " + move, "wait 0.5");
         Run("wait 3");
         Assert.Contains("text \"7\"", Shown("Best"));
+        var log = TakeLog();
+        Assert.Contains("Call(reportScore, 1, 2)", log);
+        Assert.Contains("Call(reportScore, 1, 1)", log);
+        Assert.DoesNotContain("showReviewPopup", log);
     }
 
     [Fact]
