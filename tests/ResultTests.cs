@@ -33,6 +33,7 @@ public class ResultTests : GameTest
     [InlineData("NextButton", 6, 100, "Select", null)]
     [InlineData("StagesButton", 1, 1, "SelectStage", "LEVEL 1")]
     [InlineData("LevelsButton", 1, 1, "Select", null)]
+    [InlineData("BackToTitle", 1, 1, "Select", null)]
     public void ResultButtonsLeadOn(string button, int level, int stage, string scene, string title)
     {
         OpenStage(1);
@@ -59,6 +60,8 @@ public class ResultTests : GameTest
             if (!frames.EndsWith(" " + frame)) frames += " " + frame;
         }
         Assert.Contains(string.Join(" ", Enumerable.Range(1, 7).Concat(Enumerable.Range(1, 7)).Select(n => "text_clear_" + n)) + " text_clear_1", frames);
+        Assert.NotNull(Find("EndingStage"));
+        Assert.NotNull(Find("EndingStageValue"));
 
         TakeLog();
         Run("tap LeaderboardButton");

@@ -57,7 +57,7 @@ public class SelectTests : GameTest
     }
 
     [Fact]
-    public void SlideButtonsMovePageAndDotAndALevelButtonOpensItsStages()
+    public void SlideButtonsAndSwipesMovePageAndDotAndALevelButtonOpensItsStages()
     {
         Run("wait 1", "tap LoginOk", "tap RightButton", "wait 0.5");
         Assert.Equal(3, Pager.CurrentPageIndex);
@@ -66,19 +66,28 @@ public class SelectTests : GameTest
         Run("tap LeftButton", "wait 0.5");
         Assert.Equal(2, Pager.CurrentPageIndex);
         Assert.Contains("sprite icon_dot_on", Shown("Dot3"));
-        Run("tap RightButton", "wait 0.5", "tap LevelButton2", "wait 1");
+        Run("swipe left", "wait 0.5");
+        Assert.Equal(3, Pager.CurrentPageIndex);
+        Assert.Contains("sprite icon_dot_on", Shown("Dot4"));
+        Assert.Equal(0f, Find("Page4").transform.position.x);
+        Run("swipe right", "wait 0.5", "swipe right", "wait 0.5");
+        Assert.Equal(1, Pager.CurrentPageIndex);
+        Assert.Contains("sprite icon_dot_on", Shown("Dot2"));
+        Assert.Contains("button on", Shown("NoAdsItem"));
+        Run("swipe left", "wait 0.5", "tap RightButton", "wait 0.5", "tap LevelButton2", "wait 1");
         Assert.Equal("SelectStage", ActiveScene);
         Assert.Equal(2, MainManager.Instance.CurrentLevel);
         Assert.Contains("text \"LEVEL 2\"", Shown("LevelTitle"));
     }
 
     [Theory]
-    [InlineData("LeftButton", 3, 0)]
-    [InlineData("RightButton", 6, 7)]
-    public void ThePagerStopsAtItsEnds(string button, int taps, int page)
+    [InlineData("LeftButton", 3, 0, "right")]
+    [InlineData("RightButton", 6, 7, "left")]
+    public void ThePagerStopsAtItsEnds(string button, int taps, int page, string swipe)
     {
         Run("wait 1", "tap LoginOk");
         for (int i = 0; i < taps; i++) Run("tap " + button, "wait 0.5");
+        Run("swipe " + swipe, "wait 0.5");
         Assert.Equal(page, Pager.CurrentPageIndex);
         Assert.Contains("sprite icon_dot_on", Shown("Dot" + (page + 1)));
         Assert.Contains("button off", Shown(button));

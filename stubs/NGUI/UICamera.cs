@@ -5,8 +5,7 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// NGUI's event sender. There is no screen to raycast: the host says what is touched, with
-/// Tap (a touch on an object) and Swipe (a one-finger drag that hits nothing, so it goes to
-/// fallThrough). The touched object gets NGUI's messages through SendMessage.
+/// Tap (a touch on an object) and Swipe (a one-finger drag from the screen's centre). The touched object gets NGUI's messages through SendMessage.
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -65,14 +64,15 @@ public class UICamera : MonoBehaviour
     }
 
     /// <summary>
-    /// A one-finger drag by delta (screen pixels) delivered to fallThrough: OnPress(true),
-    /// one frame, OnDragStart, then OnDrag(delta / 2) on each of 2 frames, OnDragEnd and
-    /// OnPress(false). touchCount is 1 meanwhile.
+    /// A one-finger drag by delta (screen pixels) from the screen's centre, delivered to what
+    /// it lands on (else fallThrough): OnPress(true), one frame, OnDragStart, then
+    /// OnDrag(delta / 2) on each of 2 frames, OnDragEnd and OnPress(false). touchCount is 1
+    /// meanwhile.
     /// </summary>
     public static void Swipe(Vector2 delta)
     {
         const int steps = 2;
-        GameObject go = fallThrough;
+        GameObject go = Landed() ?? fallThrough;
         MouseOrTouch touch = BeginTouch();
 
         Send(go, "OnPress", true);
@@ -88,6 +88,22 @@ public class UICamera : MonoBehaviour
         Send(go, "OnDragEnd", null);
         Send(go, "OnPress", false);
         EndTouch(touch);
+    }
+
+    /// <summary>
+    /// With no raycast, a finger at the screen's centre lands on the active UIDragScrollView
+    /// nearest the world origin (the centred page), or on nothing.
+    /// </summary>
+    static GameObject Landed()
+    {
+        GameObject found = null;
+        float best = float.MaxValue;
+        foreach (UIDragScrollView drag in FindObjectsOfType<UIDragScrollView>())
+        {
+            float distance = drag.transform.position.magnitude;
+            if (distance < best) { best = distance; found = drag.gameObject; }
+        }
+        return found;
     }
 
     static MouseOrTouch BeginTouch()
