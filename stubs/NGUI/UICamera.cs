@@ -5,7 +5,8 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// NGUI's event sender. There is no screen to raycast: the host says what is touched, with
-/// Tap (a touch on an object) and Swipe (a one-finger drag from the screen's centre). The touched object gets NGUI's messages through SendMessage.
+/// Tap (a touch on an object) and Swipe (a one-finger drag from the screen's centre). The
+/// touched object gets NGUI's messages through SendMessage.
 /// </summary>
 public class UICamera : MonoBehaviour
 {
