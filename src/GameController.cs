@@ -165,11 +165,11 @@ public class GameController : MonoBehaviour
             List<TileModel> listPlayerData = new List<TileModel>();
             var root = JSON.Parse(textMap.ToString());
             JSONArray map = root["map"].AsArray;
-            _boardWidth = map.Count;
+            _boardHeight = map.Count;
             for (int y = map.Count - 1; y >= 0; y--)
             {
                 JSONArray row = map[y].AsArray;
-                _boardHeight = row.Count;
+                _boardWidth = row.Count;
                 bool firstCheck = false;
                 for (int x = 0; x < row.Count; x++)
                 {
@@ -707,6 +707,7 @@ public class GameController : MonoBehaviour
         _hintPlayerController.gameObject.SetActive(false);
 
         _listMove.Clear();
+        RowCount = 0;
         _isFinishTileAnim = false;
         _playerController.transform.position = Vector3.zero;
         _playerController.transform.rotation = Quaternion.Euler(Vector3.zero);

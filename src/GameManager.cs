@@ -109,7 +109,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
         int stepCount = 3;
         int caculateForIndex = (curStage % stepCount);
-        int computedStageNo = stepCount - caculateForIndex + curStage + (curStage % stepCount);
+        int computedStageNo = stepCount - caculateForIndex + curStage;
         if (computedStageNo > 100)
         {
             computedStageNo = 100;

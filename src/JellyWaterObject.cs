@@ -23,6 +23,7 @@ public class JellyWaterObject : MonoBehaviour
         if (meshColor.a > 0) {
             mesh.material.SetColor("_Color", new Color(meshColor.r, meshColor.g, meshColor.b, meshColor.a - _fadeSpeed * Time.deltaTime));
         } else {
+            Destroy(mesh.material);
             Destroy(this.gameObject);
         }
     }

@@ -373,6 +373,10 @@ public class PlayerController : MonoBehaviour
                 _goalFlareController.EndGame();
             } // If
         } // If - Else If
+        else if (playerStatus != PlayerStatusType.playerStatusReady || _gameController.IsTutorial)
+        {
+            // Keys, like drags, count only while the block is ready and the tutorial is not running.
+        } // Else If
         else if (Input.GetKeyDown(KeyCode.LeftArrow))
         {
             SetupGoLeft();

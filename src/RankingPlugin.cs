@@ -18,6 +18,6 @@ public class RankingPlugin : NativePlugin {
 
     public void ReportScore(int rankingNo, float currentScore) {
         Debug.Log(rankingNo + ", スコア:" + currentScore);
-        SingletonMonoBehaviour<CommonNativeManager>.Instance.CommonAndroidPlugin.Call("reportScore", new object[] { rankingNo, (int)currentScore });
+        SingletonMonoBehaviour<CommonNativeManager>.Instance.CommonAndroidPlugin.Call("reportScore", new object[] { rankingNo, Mathf.RoundToInt(currentScore) });
     }
 }

@@ -143,7 +143,7 @@ public class StageScrollView : MonoBehaviour {
                 videoTP.PlayReverse();
             }
             if (_restoreButton != null) {
-                _restoreButton.enabled = true;
+                _restoreButton.enabled = false;
                 var restoreTP = _restoreButton.GetComponent<TweenPosition>();
                 restoreTP.enabled = true;
                 restoreTP.PlayReverse();

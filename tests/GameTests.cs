@@ -70,7 +70,10 @@ public class GameTests : GameTest
         Assert.False(Loaded("Result"));
 
         TakeLog();
-        Run("swipe down", "wait 3");
+        Run("swipe down", "wait 0.6");           // the goal flare grows, and the end rectangles fade and narrow
+        var rect = Find("EndRect1");
+        Assert.True(rect.GetComponent<SpriteRenderer>().color.a < 1 && rect.transform.localScale.x < 1);
+        Run("wait 2.4");
         Assert.True(Loaded("Result"));
         Assert.NotNull(Find("NextButton"));
         Assert.Contains("text \"1\"", Shown("Best"));
@@ -80,7 +83,7 @@ public class GameTests : GameTest
         Assert.Equal(1, UserData.PlayCount);
         Restart();
         Assert.StartsWith("1#0#", PlayerPrefs.GetString("key_clear_stage_1"));
-        Assert.Equal(4, PlayerPrefs.GetInt("key_unlock_stage_1"));
+        Assert.Equal(3, PlayerPrefs.GetInt("key_unlock_stage_1"));
         Assert.Equal(1, PlayerPrefs.GetInt("UserData_PlayCount"));
     }
 
@@ -314,10 +317,10 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void APlaceholderStageOpensFromTheListAfterStage1AndIsCleared()
+    public void APlaceholderStageOpensFromTheListAfterStage3AndIsCleared()
     {
-        OpenStage(1);
-        foreach (var move in Steps(1, 1)) Roll(move);
+        OpenStage(3);
+        foreach (var move in Steps(1, 3)) Roll(move);
         Run("wait 3", "tap StagesButton", "wait 1", "tap StageItem(Clone) 4", "wait 2");
         Assert.Equal(4, MainManager.Instance.CurrentStage);
         Assert.Equal(3, Tiles());
@@ -326,8 +329,8 @@ public class GameTests : GameTest
         Run("wait 3");
         Assert.True(Loaded("Result"));
         Run("tap StagesButton", "wait 1");
-        Assert.Contains("sprite stage_piece_on", Shown("StageItem(Clone)", 7));
-        Assert.Contains("sprite stage_piece_off", Shown("StageItem(Clone)", 8));
+        Assert.Contains("sprite stage_piece_on", Shown("StageItem(Clone)", 6));
+        Assert.Contains("sprite stage_piece_off", Shown("StageItem(Clone)", 7));
     }
 
     [Fact]

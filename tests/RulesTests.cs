@@ -59,12 +59,12 @@ public class RulesTests : GameTest
     }
 
     [Theory]
-    [InlineData(1, 4, 7, true)]      // three ahead; every clear of level 1 up to stage 20 is reported
+    [InlineData(1, 4, 6, true)]      // to the end of the next block of three; every clear of level 1 up to stage 20 is reported
     [InlineData(1, 21, 24, false)]
-    [InlineData(2, 10, 13, true)]    // every 10th stage of any level is reported
-    [InlineData(2, 11, 14, false)]
-    [InlineData(3, 98, 100, false)]  // the cap at 100
-    public void EndUnlocksThreeAheadAndReportsTheClear(int level, int stage, int unlocked, bool reported)
+    [InlineData(2, 10, 12, true)]    // every 10th stage of any level is reported
+    [InlineData(2, 11, 12, false)]
+    [InlineData(3, 99, 100, false)]  // the cap at 100
+    public void EndUnlocksToTheNextBlockOfThreeAndReportsTheClear(int level, int stage, int unlocked, bool reported)
     {
         OpenStage(1);
         TakeLog();
