@@ -68,16 +68,6 @@ public class GameController : MonoBehaviour
 
     void Start()
     {
-        int currentColor = SingletonMonoBehaviour<MainManager>.Instance.ColorIndex;
-        List<int> colorList = new List<int>();
-        for (int i = 0; i < Define.TILE_COLOR_TOP.Count; i++)
-        {
-            if (i != currentColor)
-            {
-                colorList.Add(i);
-            }
-        }
-
         SingletonMonoBehaviour<MainManager>.Instance.ColorIndex = 0;
 
         InitBoard();
@@ -85,7 +75,7 @@ public class GameController : MonoBehaviour
 
     private void InitBoard()
     {
-        TransformExtension.SetLocalPosition(transform, 0f, 0f, 0f);
+        transform.SetLocalPosition(0f, 0f, 0f);
 
         int currentLevel = SingletonMonoBehaviour<MainManager>.Instance.CurrentLevel;
         int currentStage = SingletonMonoBehaviour<MainManager>.Instance.CurrentStage;
@@ -304,9 +294,9 @@ public class GameController : MonoBehaviour
             _hintPlayerController.transform.SetLocalScale(info["playerx"].AsFloat, info["playery"].AsFloat, info["playerz"].AsFloat);
             _hintPlayerController.transform.SetPosition(jellycube.transform.position.x, jellycube.transform.position.y - 0.01f, jellycube.transform.position.z);
 
-            int x2 = playerX;
-            int y2 = playerY;
-            int z2 = playerZ;
+            int sizeX = playerX;
+            int sizeY = playerY;
+            int sizeZ = playerZ;
 
             JSONArray steps = root["steps"].AsArray;
             for (int i = 0; i < steps.Count; i++)
@@ -323,7 +313,7 @@ public class GameController : MonoBehaviour
                         {
                             if (tile.ObjModel.TileAddress.z == tileP.ObjModel.TileAddress.z)
                             {
-                                if (tile.ObjModel.TileAddress.x >= tileP.ObjModel.TileAddress.x - y2)
+                                if (tile.ObjModel.TileAddress.x >= tileP.ObjModel.TileAddress.x - sizeY)
                                 {
                                     if (tile.ObjModel.TileAddress.x <= tileP.ObjModel.TileAddress.x - 1)
                                     {
@@ -345,7 +335,7 @@ public class GameController : MonoBehaviour
                             {
                                 if (tile.ObjModel.TileAddress.x >= tileP.ObjModel.TileAddress.x + 1)
                                 {
-                                    if (tile.ObjModel.TileAddress.x <= tileP.ObjModel.TileAddress.x + y2)
+                                    if (tile.ObjModel.TileAddress.x <= tileP.ObjModel.TileAddress.x + sizeY)
                                     {
                                         if (!listHintObj.Contains(tile) && !listFloorTileByPlayer.Contains(tile))
                                         {
@@ -365,7 +355,7 @@ public class GameController : MonoBehaviour
                             {
                                 if (tile.ObjModel.TileAddress.z >= tileP.ObjModel.TileAddress.z + 1)
                                 {
-                                    if (tile.ObjModel.TileAddress.z <= tileP.ObjModel.TileAddress.z + y2)
+                                    if (tile.ObjModel.TileAddress.z <= tileP.ObjModel.TileAddress.z + sizeY)
                                     {
                                         if (!listHintObj.Contains(tile) && !listFloorTileByPlayer.Contains(tile))
                                         {
@@ -383,7 +373,7 @@ public class GameController : MonoBehaviour
                         {
                             if (tile.ObjModel.TileAddress.x == tileP.ObjModel.TileAddress.x)
                             {
-                                if (tile.ObjModel.TileAddress.z >= tileP.ObjModel.TileAddress.z - y2)
+                                if (tile.ObjModel.TileAddress.z >= tileP.ObjModel.TileAddress.z - sizeY)
                                 {
                                     if (tile.ObjModel.TileAddress.z <= tileP.ObjModel.TileAddress.z - 1)
                                     {
@@ -401,15 +391,15 @@ public class GameController : MonoBehaviour
 
                 if (move.Contains("left") || move.Contains("right"))
                 {
-                    int temp = x2;
-                    x2 = y2;
-                    y2 = temp;
+                    int temp = sizeX;
+                    sizeX = sizeY;
+                    sizeY = temp;
                 }
                 else if (move.Contains("up") || move.Contains("down"))
                 {
-                    int temp = z2;
-                    z2 = y2;
-                    y2 = temp;
+                    int temp = sizeZ;
+                    sizeZ = sizeY;
+                    sizeY = temp;
                 }
 
                 listFloorTileByPlayer.Clear();
@@ -417,13 +407,12 @@ public class GameController : MonoBehaviour
                 _listHintStep.Add(listHintObj);
             }
 
-            Vector3 tmp = Vector3.zero;
-            Vector2 tmp2 = Vector2.zero;
+            Vector3 positionSum = Vector3.zero;
             foreach (TileObject tile in _listFloorTile)
             {
-                tmp += tile.transform.position;
+                positionSum += tile.transform.position;
             }
-            CenterMap = tmp / _listFloorTile.Count;
+            CenterMap = positionSum / _listFloorTile.Count;
 
             _mapController.gameObject.SetActive(true);
             _hintPlayerController.InitPlayer();
@@ -461,7 +450,7 @@ public class GameController : MonoBehaviour
 
     private int GetPlayerHintStep()
     {
-        int tmp = -1;
+        int reachedStep = -1;
         for (int i = 0; i < _listHintStep.Count; i++)
         {
             List<TileObject> listHintStep = _listHintStep[i];
@@ -480,11 +469,11 @@ public class GameController : MonoBehaviour
 
             if (count == listHintStep.Count)
             {
-                tmp = i;
+                reachedStep = i;
             }
         }
 
-        return tmp;
+        return reachedStep;
     }
 
     public void ShowNextStep()
