@@ -13,7 +13,7 @@ public class BlockController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        for (int i = (_startIndex + 25 - 1), j = _startIndex; j <= i; ++j)
+        for (int lastStageNo = (_startIndex + Define.BLOCK_MAX_STAGE - 1), j = _startIndex; j <= lastStageNo; ++j)
         {
             StageItemButtonAssistant item = Instantiate(_stageItemPrefab, _stageParent.transform);
             item.StageNo = j;

@@ -79,9 +79,9 @@ public class CameraController : MonoBehaviour
                 }
 
                 // Xの±がMaxになるまでを取る
-                List<Transform> pieceMapTargetPos = new List<Transform>(map.GetComponentsInChildren<Transform>());
+                List<Transform> mapTransforms = new List<Transform>(map.GetComponentsInChildren<Transform>());
                 List<Vector3> mapFloorPosList = new List<Vector3>();
-                foreach (var item in pieceMapTargetPos)
+                foreach (var item in mapTransforms)
                 {
                     if (item.gameObject.CompareTag("FloorTile"))
                     {

@@ -8,11 +8,11 @@ public class CloudController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        float a = 0f;
+        float delay = 0f;
         foreach(var item in _listCloud)
         {
             var sequence = DOTween.Sequence();
-            sequence.PrependInterval(a);
+            sequence.PrependInterval(delay);
             sequence.AppendCallback(() =>
             {
                 var rand = Random.Range(-200f, 500f);
@@ -22,7 +22,7 @@ public class CloudController : MonoBehaviour
             sequence.Append(item.transform.DOLocalMoveX(1600, Random.Range(20f, 50f)));
             sequence.SetLoops(-1);
             sequence.Play();
-            a += 10;
+            delay += 10;
         }
     }
 }

@@ -10,9 +10,9 @@ public class CloudObject : MonoBehaviour {
         Sequence seq = DOTween.Sequence();
         seq.PrependInterval(_delayTime);
         seq.AppendCallback(() => {
-            float startPosPecent = UnityEngine.Random.Range(-200f, 500f);
+            float startPosY = UnityEngine.Random.Range(-200f, 500f);
             this.transform.SetLocalPositionX(0);
-            this.transform.SetLocalPositionY(startPosPecent);
+            this.transform.SetLocalPositionY(startPosY);
         });
         seq.Append(transform.DOLocalMoveX(1350, UnityEngine.Random.Range(30f, 35f)));
 

@@ -881,7 +881,7 @@ public class GameController : MonoBehaviour
         {
             foreach (TileObject tile in _listFloorTile)
             {
-                if (tile.transform.localScale != new Vector3(0.96f, 0.192f, 0.96f))
+                if (tile.transform.localScale != new Vector3(Define.TILE_SIZE, 0.192f, Define.TILE_SIZE))
                 {
                     return;
                 }

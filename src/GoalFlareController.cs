@@ -61,30 +61,30 @@ public class GoalFlareController : MonoBehaviour
         //change sprites
         Color color = Define.GAME_COLOR[SingletonMonoBehaviour<MainManager>.Instance.ColorIndex];
         SpriteRenderer[] spriteRenderers = GetComponentsInChildren<SpriteRenderer>();
-        foreach (SpriteRenderer tempRenderer in spriteRenderers)
+        foreach (SpriteRenderer wallRenderer in spriteRenderers)
         {
-            if (!tempRenderer.gameObject.CompareTag("EndRect"))
+            if (!wallRenderer.gameObject.CompareTag("EndRect"))
             {
                 //change sprites
                 int newSpriteIndex = (int)(_gameController.LightWallScale - 1.0f);
 
-                tempRenderer.sprite = _listWallSprite[newSpriteIndex];
+                wallRenderer.sprite = _listWallSprite[newSpriteIndex];
                 // An index above 2 still gets a sprite but keeps its current tilt.
                 switch (newSpriteIndex)
                 {
                     case 0:
-                        tempRenderer.transform.SetLocalEulerAngleX(30.0f);
+                        wallRenderer.transform.SetLocalEulerAngleX(30.0f);
                         break;
                     case 1:
-                        tempRenderer.transform.SetLocalEulerAngleX(45.0f);
+                        wallRenderer.transform.SetLocalEulerAngleX(45.0f);
                         break;
                     case 2:
-                        tempRenderer.transform.SetLocalEulerAngleX(55.0f);
+                        wallRenderer.transform.SetLocalEulerAngleX(55.0f);
                         break;
                 } // Switch
 
                 // 150/255 is about 0.59 opacity in the theme color.
-                tempRenderer.color = new Color(color.r, color.g, color.b, 150.0f / 255.0f);
+                wallRenderer.color = new Color(color.r, color.g, color.b, 150.0f / 255.0f);
             } // If
 
         } // For
@@ -105,16 +105,16 @@ public class GoalFlareController : MonoBehaviour
                 // target size, 0.5 for a target of 1.0.
                 if (_transform.localScale.y > animationScaleEndGame / 2.0f)
                 {
-                    foreach (GameObject tempRectObject in _listEndRect)
+                    foreach (GameObject endRect in _listEndRect)
                     {
-                        SpriteRenderer spriteRenderer = tempRectObject.GetComponent<SpriteRenderer>();
-                        Color tempColor = spriteRenderer.color;
-                        tempColor.a -= Time.deltaTime * endRectSpeedEndGame;
-                        spriteRenderer.color = tempColor;
+                        SpriteRenderer spriteRenderer = endRect.GetComponent<SpriteRenderer>();
+                        Color rectColor = spriteRenderer.color;
+                        rectColor.a -= Time.deltaTime * endRectSpeedEndGame;
+                        spriteRenderer.color = rectColor;
 
                         // Only the x scale heads to zero, so each rectangle collapses sideways
                         // while its height and depth stay.
-                        tempRectObject.transform.localScale = Vector3.MoveTowards(tempRectObject.transform.localScale, new Vector3(0.0f, tempRectObject.transform.localScale.y, tempRectObject.transform.localScale.z), endRectSpeedEndGame * Time.deltaTime);
+                        endRect.transform.localScale = Vector3.MoveTowards(endRect.transform.localScale, new Vector3(0.0f, endRect.transform.localScale.y, endRect.transform.localScale.z), endRectSpeedEndGame * Time.deltaTime);
                     } // For
                 } // If
 

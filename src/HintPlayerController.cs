@@ -49,16 +49,16 @@ public class HintPlayerController : MonoBehaviour
         Debug.Log("left");
         // The pivot's z value does not matter, since the axis runs along z and every point on that
         // line gives the same turn; y 0.1 sets the pivot height.
-        Vector3 highestX = new Vector3(10000.0f, 0.1f, 10000.0f);
+        Vector3 lowestX = new Vector3(10000.0f, 0.1f, 10000.0f);
         foreach (var piece in pieces)
         {
             // The pivot takes the smallest piece x: pieces at x 2 and 3 give 2.
-            if (piece.position.x < highestX.x)
+            if (piece.position.x < lowestX.x)
             {
-                highestX.x = piece.position.x;
+                lowestX.x = piece.position.x;
             }
         }
-        rotatePoint = highestX;
+        rotatePoint = lowestX;
         rotateAxis = Vector3.forward;
         playerStatus = PlayerController.PlayerStatusType.playerStatusRotating;
     } // SetupGoLeft
@@ -66,15 +66,15 @@ public class HintPlayerController : MonoBehaviour
     public void SetupGoRight()
     {
         Debug.Log("right");
-        Vector3 highestX = new Vector3(-10000.0f, 0.1f, 10000.0f);
+        Vector3 greatestX = new Vector3(-10000.0f, 0.1f, 10000.0f);
         foreach (var piece in pieces)
         {
-            if (piece.position.x > highestX.x)
+            if (piece.position.x > greatestX.x)
             {
-                highestX.x = piece.position.x;
+                greatestX.x = piece.position.x;
             }
         }
-        rotatePoint = highestX;
+        rotatePoint = greatestX;
         rotateAxis = Vector3.back;
         playerStatus = PlayerController.PlayerStatusType.playerStatusRotating;
     } // SetupGoRight
@@ -83,15 +83,15 @@ public class HintPlayerController : MonoBehaviour
     {
         Debug.Log("up");
         // Here the x value does not matter, because the axis runs along x.
-        Vector3 highestZ = new Vector3(10000.0f, 0.1f, -10000.0f);
+        Vector3 greatestZ = new Vector3(10000.0f, 0.1f, -10000.0f);
         foreach (var piece in pieces)
         {
-            if (piece.position.z > highestZ.z)
+            if (piece.position.z > greatestZ.z)
             {
-                highestZ.z = piece.position.z;
+                greatestZ.z = piece.position.z;
             }
         }
-        rotatePoint = highestZ;
+        rotatePoint = greatestZ;
         rotateAxis = Vector3.right;
         playerStatus = PlayerController.PlayerStatusType.playerStatusRotating;
     } // SetupGoUp
@@ -99,15 +99,15 @@ public class HintPlayerController : MonoBehaviour
     public void SetupGoDown()
     {
         Debug.Log("down");
-        Vector3 highestZ = new Vector3(10000.0f, 0.1f, 10000.0f);
+        Vector3 lowestZ = new Vector3(10000.0f, 0.1f, 10000.0f);
         foreach (var piece in pieces)
         {
-            if (piece.position.z < highestZ.z)
+            if (piece.position.z < lowestZ.z)
             {
-                highestZ.z = piece.position.z;
+                lowestZ.z = piece.position.z;
             }
         }
-        rotatePoint = highestZ;
+        rotatePoint = lowestZ;
         rotateAxis = Vector3.left;
         playerStatus = PlayerController.PlayerStatusType.playerStatusRotating;
     } // SetupGoDown

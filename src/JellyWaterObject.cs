@@ -11,19 +11,19 @@ public class JellyWaterObject : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        MeshRenderer mesh = this.GetComponent<MeshRenderer>();
-        mesh.material = _listWaterMaterial[UnityEngine.Random.Range(0, _listWaterMaterial.Count)];
+        MeshRenderer meshRenderer = this.GetComponent<MeshRenderer>();
+        meshRenderer.material = _listWaterMaterial[UnityEngine.Random.Range(0, _listWaterMaterial.Count)];
     }
 
     // Update is called once per frame
     void Update()
     {
-        MeshRenderer mesh = this.GetComponent<MeshRenderer>();
-        Color meshColor = mesh.material.GetColor("_Color");
+        MeshRenderer meshRenderer = this.GetComponent<MeshRenderer>();
+        Color meshColor = meshRenderer.material.GetColor("_Color");
         if (meshColor.a > 0) {
-            mesh.material.SetColor("_Color", new Color(meshColor.r, meshColor.g, meshColor.b, meshColor.a - _fadeSpeed * Time.deltaTime));
+            meshRenderer.material.SetColor("_Color", new Color(meshColor.r, meshColor.g, meshColor.b, meshColor.a - _fadeSpeed * Time.deltaTime));
         } else {
-            Destroy(mesh.material);
+            Destroy(meshRenderer.material);
             Destroy(this.gameObject);
         }
     }

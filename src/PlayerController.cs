@@ -105,7 +105,6 @@ public class PlayerController : MonoBehaviour
                 toRemove.Add(piece);
             }
         }
-        // Removal happens in a second loop because changing a list inside its own foreach throws.
         foreach (var one in toRemove)
         {
             pieces.Remove(one);
@@ -146,8 +145,8 @@ public class PlayerController : MonoBehaviour
         
         // The larger component picks the axis and must pass 10: a delta of (-14, 6) rolls left,
         // while (3, 8) does nothing and leaves the press open for a later drag.
-        bool isForwardBackward = Mathf.Abs(delta.x) > Mathf.Abs(delta.y);
-        if (isForwardBackward)
+        bool isHorizontal = Mathf.Abs(delta.x) > Mathf.Abs(delta.y);
+        if (isHorizontal)
         {
             if (delta.x < -10.0f)
             {
@@ -249,17 +248,17 @@ public class PlayerController : MonoBehaviour
         Debug.Log("up");
         // The pivot is half a unit beyond the greatest cell z; x does not matter, as the axis runs
         // along x.
-        Vector3 lowestZ = new Vector3(10000.0f, 0.1f, -10000.0f);
+        Vector3 greatestZ = new Vector3(10000.0f, 0.1f, -10000.0f);
         foreach (var piece in pieces)
         {
-            if (piece.position.z > lowestZ.z)
+            if (piece.position.z > greatestZ.z)
             {
-                lowestZ.z = piece.position.z;
+                greatestZ.z = piece.position.z;
             }
         }
-        lowestZ.z += 0.5f;
+        greatestZ.z += 0.5f;
 
-        rotatePoint = lowestZ;
+        rotatePoint = greatestZ;
         rotateAxis = Vector3.right;
         playerStatus = PlayerStatusType.playerStatusRotating;
 		
@@ -411,8 +410,7 @@ public class PlayerController : MonoBehaviour
                 {
                     if (System.Math.Round(tile.transform.position.z * 10.0f, System.MidpointRounding.AwayFromZero) == System.Math.Round(piece.position.z * 10.0f, System.MidpointRounding.AwayFromZero))
                     {
-                        TileObject tempObject = tile.GetComponent<TileObject>();
-                        tempObject.AddJellyWater();
+                        tile.AddJellyWater();
                         isExists = true;
                         break;
                     } // If
@@ -438,14 +436,14 @@ public class PlayerController : MonoBehaviour
             }
         }
 
-        int equalCount = 0;
-        int counterTotal = 0;
+        int goalCellCount = 0;
+        int bottomCellCount = 0;
         foreach (var piece in pieces)
         {
             // Only cells whose height rounds to 1 are counted.
             if (Mathf.Round(piece.position.y) == 1.0f)
             {
-                ++counterTotal;
+                ++bottomCellCount;
                 foreach (var tile in _floorTiles)
                 {
                     if (System.Math.Round(tile.transform.position.x * 10.0f, System.MidpointRounding.AwayFromZero) == System.Math.Round(piece.position.x * 10.0f, System.MidpointRounding.AwayFromZero))
@@ -454,7 +452,7 @@ public class PlayerController : MonoBehaviour
                         {
                             if (tile.ObjModel.ModelType == TileModel.TileType.TileTypeGoal)
                             {
-                                equalCount++;
+                                goalCellCount++;
                                 break;
                             } // If
                         } // If
@@ -467,7 +465,7 @@ public class PlayerController : MonoBehaviour
         // as goal tiles. With two goal tiles, a block covering both with two counted cells wins,
         // while a block standing on one goal gives 1 of 2 and does not. A board with no goal tiles
         // and no counted cells also passes.
-        if (equalCount == counterTotal && counterTotal == totalGoalTiles)
+        if (goalCellCount == bottomCellCount && bottomCellCount == totalGoalTiles)
         {
             return true;
         } // If

@@ -27,7 +27,7 @@ public class StageGenerateCotroller : MonoBehaviour
 
         UIScrollView scrollView = GetComponent<UIScrollView>();
 
-        for (int i = 1; i <= 100; i++) {
+        for (int i = 1; i <= Define.LEVEL_MAX_STAGE; i++) {
             StageItemButtonAssistant stageButton = Instantiate(_stageButtonPrefab, this.transform);
             stageButton.gameObject.GetComponent<UIDragScrollView>().scrollView = scrollView;
             stageButton.StageNo = i;

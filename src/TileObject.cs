@@ -60,7 +60,7 @@ public class TileObject : MonoBehaviour
 	void Start()
 	{
 		_transform = this.transform;
-		finalScale = new Vector3 (0.96f, 0.192f, 0.96f);
+		finalScale = new Vector3 (Define.TILE_SIZE, 0.192f, Define.TILE_SIZE);
 		destination = this.transform.position;
 		_transform.position+= new Vector3(0f,-1f,0f);
 		_transform.localScale = new Vector3(0,0,0);
@@ -102,9 +102,9 @@ public class TileObject : MonoBehaviour
 		{
 			acumulatedTime+= Time.deltaTime;
 		} else if (_transform.localScale != finalScale) {
-			float speedDelayed = this.speed * Time.deltaTime;
-			_transform.localScale = Vector3.MoveTowards(_transform.localScale, finalScale, speedDelayed);
-			_transform.position = Vector3.MoveTowards(_transform.position, destination, speedDelayed);
+			float step = this.speed * Time.deltaTime;
+			_transform.localScale = Vector3.MoveTowards(_transform.localScale, finalScale, step);
+			_transform.position = Vector3.MoveTowards(_transform.position, destination, step);
 		}
 	}
 
