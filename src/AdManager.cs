@@ -39,8 +39,8 @@ public class AdManager : SingletonMonoBehaviour<AdManager> {
         _adPlugin = gameObject.AddComponent<AdPlugin>();
         _adPlugin.Init();
 
-        BaseTenjin _tenjin = Tenjin.getInstance ("TENJIN_API_KEY");
-        _tenjin.Connect ();
+        BaseTenjin tenjin = Tenjin.getInstance ("TENJIN_API_KEY");
+        tenjin.Connect ();
     }
 
     void Start() {
@@ -57,8 +57,8 @@ public class AdManager : SingletonMonoBehaviour<AdManager> {
     {
         if (pauseStatus) {
         } else {
-            BaseTenjin _tenjin = Tenjin.getInstance ("API_KEY");
-            _tenjin.Connect ();
+            BaseTenjin tenjin = Tenjin.getInstance ("API_KEY");
+            tenjin.Connect ();
         }
     }
 
@@ -131,7 +131,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager> {
                     Debug.Log("Video ads is failed !");
                 }
                 break;
-            case 2:
+            case (int)EnumRewardVideo.RouletteContinue:
                 var roulette = FindObjectOfType<Roulette>();
                 if (roulette != null) {
                     roulette.FinishedPlayingMovieAd(isSuccess);

@@ -49,8 +49,8 @@ public class AdPlugin : NativePlugin {
         SingletonMonoBehaviour<CommonNativeManager>.Instance.CommonAndroidPlugin.Call("reportSessionPlayCount", new object[] { playCount });
     }
 
-    public void ReportRetentionCount(int playCount) {
-        SingletonMonoBehaviour<CommonNativeManager>.Instance.CommonAndroidPlugin.Call("reportRetentionCount", new object[] { playCount });
+    public void ReportRetentionCount(int retentionCount) {
+        SingletonMonoBehaviour<CommonNativeManager>.Instance.CommonAndroidPlugin.Call("reportRetentionCount", new object[] { retentionCount });
     }
 
     public void RestorePurchases() {

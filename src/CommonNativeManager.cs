@@ -21,11 +21,11 @@ public class CommonNativeManager : SingletonMonoBehaviour<CommonNativeManager> {
         SingletonMonoBehaviour<SceneNavigator>.Instance.OnLoadedScene += OnLoadedScene;
     }
 
-    void OnLoadedScene(int level) {
-        Debug.Log("OnLoadedScene + " + level);
-        if (level == (int)SceneNavigator.SceneEntity.SceneName.Game) {
+    void OnLoadedScene(int sceneNo) {
+        Debug.Log("OnLoadedScene + " + sceneNo);
+        if (sceneNo == (int)SceneNavigator.SceneEntity.SceneName.Game) {
             _commonNativePlugin.ReportToFlurry(FLURRY_GAME_START_KEY);
-        } else if (level == (int)SceneNavigator.SceneEntity.SceneName.Result) {
+        } else if (sceneNo == (int)SceneNavigator.SceneEntity.SceneName.Result) {
             UserData.PlayCount++;
             ReportPlayCountToFlurryIfneeded();
 

@@ -37,8 +37,7 @@ public static class Define
     ///<summary>ヒント購入のコイン</summary>
     public const int HINT_COIN = 100;
     /// <summary>
-    /// Each colour list holds a single entry, so index 0 is the only valid index; dividing by 255
-    /// maps byte channels to Unity's 0–1 range, e.g. 75f / 255f is about 0.294.
+    /// Each colour list holds a single entry, so index 0 is the only valid index.
     /// </summary>
     public static readonly List<Color> GAME_COLOR = new List<Color> { Color.white };
     public static readonly List<Color> TILE_COLOR_TOP = new List<Color> { new Color(75f / 255f, 75f / 255f, 75f / 255f, 1) };
@@ -52,11 +51,7 @@ public static class Define
     public static readonly List<Color> TILE_GOAL_COLOR_TOP = new List<Color> { new Color(237f / 255f, 102f / 255f, 101f / 255f, 1) };
     public static readonly List<Color> TILE_GOAL_COLOR_FRONT = new List<Color> { new Color(255f / 255f, 255f / 255f, 255f / 255f, 0.3f) };
     public static readonly List<Color> TILE_GOAL_COLOR_RIGHT = new List<Color> { new Color(255f / 255f, 255f / 255f, 255f / 255f, 0.3f) };
-    /// <summary>
-    /// 65f / 255 is still float division because the numerator is a float literal, giving about
-    /// 0.255.
-    /// </summary>
-    public static readonly List<Color> TILE_GOAL_COLOR_BOT = new List<Color> { new Color(203f / 255f, 65f / 255, 93f / 255f, 1) };
+    public static readonly List<Color> TILE_GOAL_COLOR_BOT = new List<Color> { new Color(203f / 255f, 65f / 255f, 93f / 255f, 1) };
     #endregion 変数
 
     #region 定数
@@ -82,20 +77,14 @@ public static class Define
     #endregion 定数
 
     /// <summary>
-    /// Matches by substring, so any device model string containing "iPad" counts; the local name
-    /// readOnly has no effect on the result.
+    /// Matches by substring, so any device model string containing "iPad" counts.
     /// </summary>
     public static bool IsIpad()
     {
-        bool readOnly = UnityEngine.SystemInfo.deviceModel.Contains("iPad");
-        return readOnly;
+        return UnityEngine.SystemInfo.deviceModel.Contains("iPad");
     }
     #region 列挙型
 
-    /// <summary>
-    /// Members take values 0, 1, 2 and so on in declaration order, so inserting a member shifts the
-    /// value of every member after it.
-    /// </summary>
     public enum KEY_TYPE
     {
         tutorial_text_1,

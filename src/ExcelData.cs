@@ -16,13 +16,12 @@ public class ExcelData : ScriptableObject {
     }
 
     public List<string> GetColumnDataList(int columnNo) {
-        List<string> tmpList = new List<string>();
+        List<string> columnDataList = new List<string>();
         foreach(RowData rowData in this.RowDataList) {
-            // Every row must have more than columnNo cells, since List indexing throws for an
-            // index past its count.
-            tmpList.Add(rowData.DataList[columnNo]);
+            // Every row must have more than columnNo cells.
+            columnDataList.Add(rowData.DataList[columnNo]);
         }
-        return tmpList;
+        return columnDataList;
     }
 
 }

@@ -78,7 +78,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         }
 
         // ハイスコア更新チェック
-        System.Int32 highScore = 0;
+        int highScore = 0;
         if (UnityProjectSetting.Entity.GameType == GameType.ModeSelect)
         {
             var stage = CacheData.Entity.StageNo.ToString();
@@ -108,11 +108,11 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         int unlockStage = PlayerPrefs.GetInt(key, 0);
 
         int stepCount = 3;
-        int caculateForIndex = (curStage % stepCount);
-        int computedStageNo = stepCount - caculateForIndex + curStage;
-        if (computedStageNo > 100)
+        int stageRemainder = (curStage % stepCount);
+        int computedStageNo = stepCount - stageRemainder + curStage;
+        if (computedStageNo > Define.LEVEL_MAX_STAGE)
         {
-            computedStageNo = 100;
+            computedStageNo = Define.LEVEL_MAX_STAGE;
         }
         if (unlockStage < computedStageNo)
         {
@@ -129,14 +129,14 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
             SingletonMonoBehaviour<MainManager>.Instance.updateStageClear(curLevel, curStage);
         }
 
-        if (curLevel < 6)
+        if (curLevel < Define.LEVEL_COUNT)
         {
             var unlockKey = string.Format("key_unlock_stage_{0}", curLevel + 1);
             var unlockVal = PlayerPrefs.GetInt(unlockKey, 0);
             if (unlockVal == 0)
             {
                 var clearCount = SingletonMonoBehaviour<MainManager>.Instance.GetClearCountForLevel(curLevel);
-                if (clearCount >= 25)
+                if (clearCount >= Define.LEVEL_UNLOCK_CONDITION)
                 {
                     PlayerPrefs.SetInt(unlockKey, 3);
                 }

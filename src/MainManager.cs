@@ -68,7 +68,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
         // Save Data when scene change 
         navi.OnFinishedFadeOut += UserData.Save;
         string ALL_STAR_DATA = String.Empty;
-        for (int i = 0; i < 100; i++)
+        for (int i = 0; i < Define.LEVEL_MAX_STAGE; i++)
         {
             string starData = String.Empty;
             if (i == 0)
@@ -98,7 +98,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
             ALL_FLASH_DATA += starData;
         }
 
-        for (int i = 1; i <= 6; i++)
+        for (int i = 1; i <= Define.LEVEL_COUNT; i++)
         {
             string key = string.Format("key_unlock_stage_{0}", i);
             int value = PlayerPrefs.GetInt(key, 0);
@@ -231,7 +231,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
     public int GetAllClearCount()
     {
         int allClearCount = 0;
-        for (int i = 1; i <= 6; i++)
+        for (int i = 1; i <= Define.LEVEL_COUNT; i++)
         {
             allClearCount += GetClearCountForLevel(i);
         }
@@ -248,7 +248,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
             string[] allStar = starData.Split('#');
             for (int j = 1; j <= allStar.Length; j++)
             {
-                if (stageIndex == (j * 20))
+                if (stageIndex == (j * Define.HINT_FLAG))
                 {
                     string star = allStar[j - 1];
                     if (star == "0")
@@ -270,7 +270,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
             string[] allStar = starData.Split('#');
             for (int j = 1; j <= allStar.Length; j++)
             {
-                if (stageIndex == (j * 20))
+                if (stageIndex == (j * Define.HINT_FLAG))
                 {
                     allStar[j - 1] = "1";
                 }

@@ -28,7 +28,6 @@ public class MonoBehaviourWithInit : MonoBehaviour {
             return;
         }
         Init();
-        // The flag is set only after Init returns, so if Init throws, a later call runs it again.
         _isInitialized = true;
 
     }

@@ -71,8 +71,8 @@ public class Roulette : MonoBehaviour {
         if (_currentSpeed > _maxSpeed) {
             float angle = _spiner.transform.localEulerAngles.z;
             float distance = _destinateRotation - 1080f - angle;
-            float distance2 = _currentSpeed * Time.fixedDeltaTime;
-            _increasingSpeed = distance2 * distance2 / distance * 0.5f / Time.fixedDeltaTime;
+            float stepDistance = _currentSpeed * Time.fixedDeltaTime;
+            _increasingSpeed = stepDistance * stepDistance / distance * 0.5f / Time.fixedDeltaTime;
             _isSlowDown = true;
         }
         if (!_isSlowDown) {
@@ -82,7 +82,7 @@ public class Roulette : MonoBehaviour {
             }
         }
 
-        _spiner.transform.AddLoacalEulerAngleZ(-_currentSpeed * Time.fixedDeltaTime);
+        _spiner.transform.AddLocalEulerAngleZ(-_currentSpeed * Time.fixedDeltaTime);
         if (_currentSpeed < 0) {
             _isStarting = false;
             ShowRewards();
@@ -100,15 +100,15 @@ public class Roulette : MonoBehaviour {
         } 
         baseValue = 5;
 
-        int num = _value / baseValue;
-        for (int i = 0; i < num; i++) {
+        int coinCount = _value / baseValue;
+        for (int i = 0; i < coinCount; i++) {
             UISprite coin = Instantiate(_baseCoin, this.transform);
             coin.gameObject.SetActive(true);
             coin.transform.SetLocalScale(0, 0, 0);
 
             Sequence seq = DOTween.Sequence();
 
-            seq.AppendInterval(i * UnityEngine.Random.Range(0.25f, 0.4f) / num);
+            seq.AppendInterval(i * UnityEngine.Random.Range(0.25f, 0.4f) / coinCount);
             seq.AppendCallback(() => {
                 coin.transform.DOLocalMove(new Vector3(UnityEngine.Random.Range(-50f, 50f), UnityEngine.Random.Range(60f, 130f), 0), 0.55f).SetEase(Ease.InOutBack);
             });

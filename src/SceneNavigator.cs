@@ -70,7 +70,7 @@ public class SceneNavigator : SingletonMonoBehaviour<SceneNavigator>
             return false;
         }
 
-        if (StringExtensions.AnyEqual(CurrentSceneName, new string[] { "Result" }) == false)
+        if (CurrentSceneName.AnyEqual("Result") == false)
         {
             return false;
         }

@@ -72,8 +72,8 @@ public class ShopController : MonoBehaviour {
             baseValue = 1000;
         }
 
-        int num = coinValue / baseValue;
-        for (int i = 0; i < num; i++) {
+        int coinCount = coinValue / baseValue;
+        for (int i = 0; i < coinCount; i++) {
             UISprite coin = Instantiate(_baseCoin, this.transform);
             coin.transform.position = StartPosition;
             coin.gameObject.SetActive(true);
@@ -81,7 +81,7 @@ public class ShopController : MonoBehaviour {
 
             Sequence seq = DOTween.Sequence();
 
-            seq.AppendInterval(i * UnityEngine.Random.Range(0.25f, 0.4f) / num);
+            seq.AppendInterval(i * UnityEngine.Random.Range(0.25f, 0.4f) / coinCount);
             seq.AppendCallback(() => {
                 coin.transform.DOMove(new Vector3(UnityEngine.Random.Range(StartPosition.x - 0.1f, StartPosition.x + 0.1f), UnityEngine.Random.Range(StartPosition.y + 0.1f, StartPosition.y + 0.2f), 0), 0.55f).SetEase(Ease.InOutBack);
             });

@@ -18,19 +18,19 @@ public class SpriteLanguageHelper : MonoBehaviour
     public void updateSprite()
     {
         string sKeyType = keyType.ToString();
-        string key = SingletonMonoBehaviour<LanguageHelper>.Instance.getDataByKey(sKeyType);
-        if (key != string.Empty)
+        string spriteName = SingletonMonoBehaviour<LanguageHelper>.Instance.getDataByKey(sKeyType);
+        if (spriteName != string.Empty)
         {
             if (GetComponent<UISprite>() != null)
             {
-                GetComponent<UISprite>().spriteName = key;
+                GetComponent<UISprite>().spriteName = spriteName;
                 GetComponent<UISprite>().MakePixelPerfect();
             }
             else if (GetComponent<Image>() != null)
             {
                 for (int i = 0; i < listNoPackSprite.Count; i++)
                 {
-                    if (listNoPackSprite[i].name == key)
+                    if (listNoPackSprite[i].name == spriteName)
                     {
                         GetComponent<Image>().sprite = listNoPackSprite[i];
                         break;

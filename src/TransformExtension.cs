@@ -57,9 +57,9 @@ public static class TransformExtension
     }
 
     /// <summary>
-    /// Spelled as its callers spell it: adds z degrees to the local Euler angle around z.
+    /// Adds z degrees to the local Euler angle around z.
     /// </summary>
-    public static void AddLoacalEulerAngleZ(this Transform transform, float z)
+    public static void AddLocalEulerAngleZ(this Transform transform, float z)
     {
         Vector3 angles = transform.localEulerAngles;
         angles.z += z;
