@@ -8,7 +8,7 @@ public class AllClearInfoLabel : MonoBehaviour {
 		int maxCount = 600;
 		int clearCount = SingletonMonoBehaviour<MainManager>.Instance.GetAllClearCount();
 		string content = string.Format ("{0}/{1}", clearCount, maxCount);
-		allClearLabel.text = content.ToString();
+		allClearLabel.text = content;
 	}
 
 }

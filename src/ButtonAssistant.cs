@@ -7,9 +7,6 @@ using System;
 
 public class ButtonAssistant: MonoBehaviour
 {
-    /// <summary>
-    /// Starting with an empty handler means raising the event never hits null.
-    /// </summary>
     public event Action onClick = () => {};
 
     protected virtual void Awake()

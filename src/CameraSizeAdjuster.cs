@@ -26,10 +26,6 @@ public class CameraSizeAdjuster: UIAdjuster
         GetComponent<Camera>().orthographicSize = (_basisCameraSize * basisAspectRate) / this.CurrentAspectRate;
     }
 
-    /// <summary>
-    /// This nested enum hides the base class enum of the same name, so the field and the dictionary
-    /// use this one.
-    /// </summary>
     private enum AspectRateType
     {
         iPhone4,

@@ -24,7 +24,7 @@ public class ClearInfoLabel: MonoBehaviour {
 			_level = SingletonMonoBehaviour<MainManager>.Instance.CurrentLevel;	
 		}
 		int clearCount = SingletonMonoBehaviour<MainManager>.Instance.GetClearCountForLevel (_level);
-		string content = string.Format ("{0}/{1}", clearCount, 100);
+		string content = string.Format ("{0}/{1}", clearCount, Define.LEVEL_MAX_STAGE);
 		this.GetComponent<UILabel> ().text = content;
 	}
 

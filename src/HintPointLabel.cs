@@ -15,8 +15,7 @@ public class HintPointLabel : MonoBehaviour {
 	public void UpdateHintPoint()
 	{
 		int point = PlayerPrefs.GetInt ("key_hint_point", 0);
-		string content = "{0}";
-		this.GetComponent<UILabel> ().text = string.Format (content,point);
+		this.GetComponent<UILabel> ().text = string.Format ("{0}", point);
 	}
 
 	void Update()

@@ -38,7 +38,7 @@ public class LevelButtonAssistant : ButtonAssistant
 			return;
 		}
 
-		if(LevelIndex > 6)
+		if(LevelIndex > Define.LEVEL_COUNT)
 		{
 			return;
 		}
@@ -70,7 +70,7 @@ public class LevelButtonAssistant : ButtonAssistant
 			return;
 		}
 
-		if(LevelIndex > 6)
+		if(LevelIndex > Define.LEVEL_COUNT)
 		{
 			return;
 		}

@@ -13,11 +13,11 @@ public class LevelRowController : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        for (int i = 1; i <= 6; ++i)
+        for (int i = 1; i <= Define.LEVEL_COUNT; ++i)
         {
-            var level = Instantiate(_rowObjectPrefab, _rowsParent.transform);
-            level.RowIndex = i;
-            level.gameObject.SetActive(true);
+            var row = Instantiate(_rowObjectPrefab, _rowsParent.transform);
+            row.RowIndex = i;
+            row.gameObject.SetActive(true);
         } // For
 
         _rowsParent.GetComponent<UIGrid>().Reposition();

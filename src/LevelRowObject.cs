@@ -32,8 +32,8 @@ public class LevelRowObject : MonoBehaviour
         levelButton.GetComponent<UISprite>().spriteName = bgStage;
 
         string keyUnlockStage = string.Format("key_unlock_stage_{0}", levelButton.LevelIndex);
-        int stageLocked = PlayerPrefs.GetInt(keyUnlockStage, 0);
-        if (stageLocked != 0) // Unlock
+        int unlockStageNo = PlayerPrefs.GetInt(keyUnlockStage, 0);
+        if (unlockStageNo != 0) // Unlock
         {
             levelButton.GetComponent<UIButton>().SetState(UIButtonColor.State.Normal, false);
             levelButton.LevelUnlock = true;
@@ -46,7 +46,7 @@ public class LevelRowObject : MonoBehaviour
             levelButton.LevelUnlock = false;
         }
 
-        if (_rowIndex > 6) {
+        if (_rowIndex > Define.LEVEL_COUNT) {
             stateLabel.gameObject.SetActive(false);
         }
     }

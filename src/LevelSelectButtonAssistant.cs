@@ -25,7 +25,6 @@ public class LevelSelectButtonAssistant : ButtonAssistant
     public virtual void SetStageNo(int stageNo)
     {
         _stageNo = stageNo;
-        // Padded to five digits, e.g. 7 becomes "00007".
         this.name = _stageNo.ToString("D5");
         this.UpdateUI();
     }

@@ -32,16 +32,16 @@ public class LoginController : MonoBehaviour
 
 			for (int i = 1; i <= 3; ++i)
 			{
-				var temp = Instantiate(_loginObjPrefab, _firstRowParent);
-				temp.DayIndex = i;
-				temp.UpdateDaySprite(loginBonusDay);
+				var dayIcon = Instantiate(_loginObjPrefab, _firstRowParent);
+				dayIcon.DayIndex = i;
+				dayIcon.UpdateDaySprite(loginBonusDay);
 			}
 
 			for (int i = 4; i <= 7; ++i)
 			{
-				var temp = Instantiate(_loginObjPrefab, _secondRowParent);
-				temp.DayIndex = i;
-				temp.UpdateDaySprite(loginBonusDay);
+				var dayIcon = Instantiate(_loginObjPrefab, _secondRowParent);
+				dayIcon.DayIndex = i;
+				dayIcon.UpdateDaySprite(loginBonusDay);
 			}
 
 			ShowLoginPopup(true);

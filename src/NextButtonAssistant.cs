@@ -19,11 +19,11 @@ public class NextButtonAssistant : ButtonAssistant
 		int level = SingletonMonoBehaviour<MainManager>.Instance.CurrentLevel;
 		int stage = SingletonMonoBehaviour<MainManager>.Instance.CurrentStage;
 
-		if (stage < 100) {
+		if (stage < Define.LEVEL_MAX_STAGE) {
 			SingletonMonoBehaviour<MainManager>.Instance.CurrentStage = stage + 1;
 			SingletonMonoBehaviour<SceneNavigator>.Instance.ReplaceScene ("Game");
 		} else {
-			if (level < 6) {
+			if (level < Define.LEVEL_COUNT) {
 
 				SingletonMonoBehaviour<MainManager>.Instance.CurrentStage = 1;
 				SingletonMonoBehaviour<MainManager>.Instance.CurrentLevel = level + 1;

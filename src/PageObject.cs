@@ -40,7 +40,7 @@ public class PageObject : MonoBehaviour
         }
 
         // Level numbers above 6 ignore the tap and leave the scene unchanged.
-        if (LevelIndex - 2 > 6)
+        if (LevelIndex - 2 > Define.LEVEL_COUNT)
         {
             return;
         }
@@ -76,8 +76,8 @@ public class PageObject : MonoBehaviour
             return;
         }
         // Inverts the saved setting and passes that same value on, so the toggle matches UserData.
-        bool state = !UserData.IsVibrate;
-        UserData.IsVibrate = state;
-        _stageScrollView.updateToggle(state);
+        bool isVibrate = !UserData.IsVibrate;
+        UserData.IsVibrate = isVibrate;
+        _stageScrollView.updateToggle(isVibrate);
     }
 }

@@ -26,7 +26,7 @@ public class PauseUI : MonoBehaviour
 
 	private void Start()
     {
-        SingletonMonoBehaviour<GameManager>.Instance.OnGameEnd += (bool obj) =>
+        SingletonMonoBehaviour<GameManager>.Instance.OnGameEnd += (bool isClear) =>
         {
             _canvas.SetActive(false);
             SingletonMonoBehaviour<AdManager>.Instance.UpdateAdWithPause(false);

@@ -8,11 +8,9 @@ public class ShakeButton : MonoBehaviour {
 
 	void Start ()
 	{
-		float roateVector = _roatateBase;
-
 		Sequence seq = DOTween.Sequence ();
-		seq.Append (transform.DORotate (new Vector3 (0, 0, -roateVector), 0.05f));
-		seq.Append (transform.DORotate (new Vector3 (0, 0,roateVector), 0.1f));
+		seq.Append (transform.DORotate (new Vector3 (0, 0, -_roatateBase), 0.05f));
+		seq.Append (transform.DORotate (new Vector3 (0, 0,_roatateBase), 0.1f));
 		seq.Append (transform.DORotate (new Vector3 (0, 0, 0), 0.05f));
 		seq.AppendInterval (1.0f);
 		seq.SetLoops(-1);

@@ -84,7 +84,6 @@ public class StageItemButtonAssistant: ButtonAssistant
 
 	public void setUnlock(bool isUnLock)
 	{
-		int level = SingletonMonoBehaviour<MainManager>.Instance.CurrentLevel;
 		if (isUnLock) {
 			string spriteName = "stage_piece_on";
 			this.GetComponent<UISprite>().spriteName = spriteName;

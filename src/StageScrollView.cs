@@ -46,8 +46,8 @@ public class StageScrollView : MonoBehaviour {
 
     void Update() {
         if (pageList.Count == 0) {
-            var arrPageObj = GetComponentsInChildren<PageObject>();
-            foreach (var v in arrPageObj) {
+            var pageObjects = GetComponentsInChildren<PageObject>();
+            foreach (var v in pageObjects) {
                 if (v.LevelIndex == MainManager.Instance.CurrentLevel + 2) {
                     v.transform.SetLocalScale(0.957159f, 0.957159f, 1f);
                 } else {
@@ -59,18 +59,18 @@ public class StageScrollView : MonoBehaviour {
             SetPage(MainManager.Instance.CurrentLevel + 1);
         } else if (_isCanScale) {
             foreach (var v in pageList) {
-                var dis = Vector3.Distance(Vector3.zero, v.transform.position);
+                var distance = Vector3.Distance(Vector3.zero, v.transform.position);
 
-                var rate = dis / 0.7f;
+                var rate = distance / 0.7f;
                 if (rate > 1f) {
                     rate = 1f;
                 }
-                var rateCalc = 1f - rate;
+                var closeness = 1f - rate;
 
-                var old = v.transform.localScale;
-                var nnew = new Vector3(0.75f + rateCalc * 0.25f, 0.75f + rateCalc * 0.25f, 1f);
-                if (nnew != old) {
-                    v.transform.SetLocalScale(nnew.x, nnew.y, nnew.z);
+                var oldScale = v.transform.localScale;
+                var newScale = new Vector3(0.75f + closeness * 0.25f, 0.75f + closeness * 0.25f, 1f);
+                if (newScale != oldScale) {
+                    v.transform.SetLocalScale(newScale.x, newScale.y, newScale.z);
                 }
             }
         }
@@ -86,15 +86,15 @@ public class StageScrollView : MonoBehaviour {
         SetPage(CurrentPageIndex -= 1);
     }
 
-    public void DragPage(GameObject obj) {
-        var comp = obj.GetComponent<PageObject>();
-        if (comp != null) {
-            var ni = comp.LevelIndex - 1;
-            if (ni == CurrentPageIndex) {
+    public void DragPage(GameObject centeredObject) {
+        var pageObject = centeredObject.GetComponent<PageObject>();
+        if (pageObject != null) {
+            var pageIndex = pageObject.LevelIndex - 1;
+            if (pageIndex == CurrentPageIndex) {
                 StartCoroutine(ActiveScale());
                 center.springStrength = 15f;
             } else {
-                SetPage(ni);
+                SetPage(pageIndex);
             }
         }
     }
@@ -104,15 +104,15 @@ public class StageScrollView : MonoBehaviour {
         _isCanScale = true;
     }
 
-    public void SetPage(int no) {
-        if (no == 0) {
+    public void SetPage(int pageIndex) {
+        if (pageIndex == 0) {
             _helpButton.enabled = true;
             _vibrateButton.enabled = true;
         } else {
             _helpButton.enabled = false;
             _vibrateButton.enabled = false;
         }
-        if (no == 1) {
+        if (pageIndex == 1) {
             foreach (var v in _listShopButton) {
                 if (v != null) {
                     v.enabled = true;
@@ -149,12 +149,12 @@ public class StageScrollView : MonoBehaviour {
                 restoreTP.PlayReverse();
             }
         }
-        if (no >= pageCount) {
+        if (pageIndex >= pageCount) {
             CurrentPageIndex = 0;
-        } else if (no < 0) {
+        } else if (pageIndex < 0) {
             CurrentPageIndex = pageCount - 1;
         } else {
-            CurrentPageIndex = no;
+            CurrentPageIndex = pageIndex;
         }
         if (CurrentPageIndex == 0) {
             _leftButton.isEnabled = false;
@@ -185,11 +185,11 @@ public class StageScrollView : MonoBehaviour {
     public void updateToggle(bool isVibrate) {
         UserData.IsVibrate = isVibrate;
 
-        var scale = isVibrate ? 1f : 0.5f;
-        _vibrateButton.gameObject.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, scale);
-        (_vibrateButton).defaultColor = new Color(1f, 1f, 1f, scale);
-        (_vibrateButton).pressed = new Color(1f, 1f, 1f, scale);
-        (_vibrateButton).hover = new Color(1f, 1f, 1f, scale);
-        (_vibrateButton).UpdateColor(true);
+        var alpha = isVibrate ? 1f : 0.5f;
+        _vibrateButton.gameObject.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, alpha);
+        _vibrateButton.defaultColor = new Color(1f, 1f, 1f, alpha);
+        _vibrateButton.pressed = new Color(1f, 1f, 1f, alpha);
+        _vibrateButton.hover = new Color(1f, 1f, 1f, alpha);
+        _vibrateButton.UpdateColor(true);
     }
 }

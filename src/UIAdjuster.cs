@@ -44,8 +44,7 @@ public class UIAdjuster: MonoBehaviour
 
 	protected static bool IsIpad()
 	{
-		bool isIpad = SystemInfo.deviceModel.Contains("iPad");
-		return isIpad;
+		return SystemInfo.deviceModel.Contains("iPad");
 	}
 
 	protected virtual void AdjustUI()
@@ -77,7 +76,6 @@ public class UIAdjuster: MonoBehaviour
 
 		// For a 640x960 reference on a 640x1136 screen, heightDiff is 1.5 − 1.775 = −0.275 and
 		// widthDiff ≈ 0.103, so 0.103 is returned.
-		var minRate = Mathf.Max(heightDiff, widthDiff);
-		return minRate;
+		return Mathf.Max(heightDiff, widthDiff);
 	}
 }

@@ -32,31 +32,31 @@ public class UIPositionAdjuster : UIAdjuster
             _rectTransform = GetComponent<RectTransform>();
         }
 
-        Vector2 baseAspectRateType = UIAdjuster.SCREEN_SIZE_640_960;
+        Vector2 baseScreenSize = UIAdjuster.SCREEN_SIZE_640_960;
 
         if (_baseAspectRateType == AspectRateType.iPhone5)
         {
-            baseAspectRateType = UIAdjuster.SCREEN_SIZE_640_1136;
+            baseScreenSize = UIAdjuster.SCREEN_SIZE_640_1136;
         }
 
         // The reciprocal is the screen aspect over the reference aspect. A 640x960 screen against
         // 640x1136 gives 0.667 / 0.563 − 1 ≈ 0.18, while screens no wider than the reference clamp
         // to 0 and keep the base position.
-        float rate = (1f / UIAdjuster.GetScreenSizeRate(baseAspectRateType, false)) - 1f;
+        float rate = (1f / UIAdjuster.GetScreenSizeRate(baseScreenSize, false)) - 1f;
         rate = Mathf.Max(rate, 0.0f);
 
         Vector2 anchoredPosition = _rectTransform.anchoredPosition;
 
-        Vector2 baisisPosition = _baisisPos;
-        Vector2 movePosition = _moveDistance;
+        Vector2 basisPosition = _baisisPos;
+        Vector2 moveDistance = _moveDistance;
         if (UIAdjuster.IsIpad())
         {
-            baisisPosition = _iPadBaisisPos;
-            movePosition = Vector3.zero;
+            basisPosition = _iPadBaisisPos;
+            moveDistance = Vector3.zero;
         }
 
-        anchoredPosition.x = baisisPosition.x + movePosition.x * rate;
-        anchoredPosition.y = baisisPosition.y + movePosition.y * rate;
+        anchoredPosition.x = basisPosition.x + moveDistance.x * rate;
+        anchoredPosition.y = basisPosition.y + moveDistance.y * rate;
 
         _rectTransform.anchoredPosition = anchoredPosition;
     }

@@ -26,14 +26,14 @@ public class UIScaleAdjuster : UIAdjuster
             _rectTransform = GetComponent<RectTransform>();
         }
 
-        Vector2 baseAspectRateType = UIAdjuster.SCREEN_SIZE_640_960;
+        Vector2 baseScreenSize = UIAdjuster.SCREEN_SIZE_640_960;
 
         if (_baseAspectRateType == AspectRateType.iPhone5)
         {
-            baseAspectRateType = UIAdjuster.SCREEN_SIZE_640_1136;
+            baseScreenSize = UIAdjuster.SCREEN_SIZE_640_1136;
         }
 
-        float rate = (1f / UIAdjuster.GetScreenSizeRate(baseAspectRateType, false)) - 1f;
+        float rate = (1f / UIAdjuster.GetScreenSizeRate(baseScreenSize, false)) - 1f;
         rate = Mathf.Max(rate, 0.0f);
 
         // Example: a scaling value of 0.5 and a rate of 0.18 give 1.09, and a rate of 0 always

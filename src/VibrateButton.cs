@@ -9,12 +9,12 @@ public class VibrateButton : ButtonAssistant {
     void updateToggle(bool isVibrate) {
         UserData.IsVibrate = isVibrate;
 
-        var scale = isVibrate ? 1f : 0.5f;
-        GetComponent<UISprite>().color = new Color(1f, 1f, 1f, scale);
-        (GetComponent<UIButton>()).defaultColor = new Color(1f, 1f, 1f, scale);
-        (GetComponent<UIButton>()).pressed = new Color(1f, 1f, 1f, scale);
-        (GetComponent<UIButton>()).hover = new Color(1f, 1f, 1f, scale);
-        (GetComponent<UIButton>()).UpdateColor(true);
+        var alpha = isVibrate ? 1f : 0.5f;
+        GetComponent<UISprite>().color = new Color(1f, 1f, 1f, alpha);
+        GetComponent<UIButton>().defaultColor = new Color(1f, 1f, 1f, alpha);
+        GetComponent<UIButton>().pressed = new Color(1f, 1f, 1f, alpha);
+        GetComponent<UIButton>().hover = new Color(1f, 1f, 1f, alpha);
+        GetComponent<UIButton>().UpdateColor(true);
     }
 
     protected override void OnClick() {
