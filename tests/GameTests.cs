@@ -1,4 +1,4 @@
-// Issue 6, jobs 5–9: playing a stage, reset, hints, the tutorial, pause; then the goal rule and
+// Playing a stage, reset, hints, the tutorial, pause; then the goal rule and
 // every shipped stage solved by its own steps. Stage 1 of level 1 (a 1×1×1 block) is the board:
 //   z3  S . .        S start (a floor tile), G goal; 8 tiles, x 0 … 4;
 //   z2      .        the steps: right right down down right right down.

@@ -1,4 +1,4 @@
-// Issue 6, jobs 10-13: the Result scene, the roulette, the shop and the ads and reports, played
+// The Result scene, the roulette, the shop and the ads and reports, played
 // through the example's scenes as a user would.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 6, the rules under jobs 10-13: MainManager's clear and hint strings, GameManager.End's
+// The rules under the result and shop: MainManager's clear and hint strings, GameManager.End's
 // unlocks and clear reports, the play-count reports and the shop's coin split.
 using System.Linq;
 using System.Text.RegularExpressions;
