@@ -45,9 +45,9 @@ public class Roulette : MonoBehaviour {
     void Start() {
         float startRotation = UnityEngine.Random.Range(0, 360);
         _spiner.transform.SetLocalEulerAngleZ(startRotation);
-        _buttonSpin.gameObject.SetActive(true);
-        _buttonContinueSpin.gameObject.SetActive(false);
-        _buttonNoThanks.gameObject.SetActive(false);
+        _buttonSpin.SetActive(true);
+        _buttonContinueSpin.SetActive(false);
+        _buttonNoThanks.SetActive(false);
         if (AdManager.Instance.CanShowVideoAd()) {
             _buttonRoulette.SetActive(true);
         } else {
